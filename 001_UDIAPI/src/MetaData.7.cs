@@ -6,7 +6,6 @@ using System.Linq;
 using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
 using System.Runtime.InteropServices.ComTypes;
-using SkiaSharp;
 
 using Microsoft.Office.Interop.Excel;
 

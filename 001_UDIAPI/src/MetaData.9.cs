@@ -1,8 +1,3 @@
-using Barcode;
-using Barcoder;
-using Barcoder.Renderer.Image;
-using BarcodeStandard;
-using CryptSharp;
 using MySql.Data.MySqlClient;
 
 namespace UDI_API;

@@ -1035,7 +1035,17 @@ namespace UDI_API
 
         public static Boolean PrintAsImage()
         {
-            return false;
+            Boolean bValue = false;
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(c_sUDIStationKeyName);
+            if (key != null)
+            {
+                object oValue = key.GetValue(c_sPrintAsImageValueName);
+                if (oValue != null)
+                {
+                    bValue = (oValue.ToString() == "True");
+                }
+            }
+            return bValue;
         }
 
         public static void SetPrintAsImage(Boolean AsImage)
@@ -1063,7 +1073,17 @@ namespace UDI_API
         
         public static Boolean LotNumAsOne()
         {
-            return true;
+            Boolean bValue = false;
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(c_sUDIStationKeyName);
+            if (key != null)
+            {
+                object oValue = key.GetValue(c_sLotNumAsOneValueName);
+                if (oValue != null)
+                {
+                    bValue = (oValue.ToString() == "True");
+                }
+            }
+            return bValue;
         }
 
         public static void SetLotNumAsOne(Boolean AsOne)
@@ -1609,7 +1629,11 @@ namespace UDI_API
 
         public static int DImappingCount()
         {
-            return 0;
+            if (_DImappingDict == null)
+            {
+                _initDImappingList();
+            }
+            return _DImappingDict.Count;
         }
 
         // Routine Backup Day

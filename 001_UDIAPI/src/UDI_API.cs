@@ -529,6 +529,43 @@ namespace UDI_API {
 	}
 
 
+	/// <summary>
+	/// The not-turned orientation comes first, so a new TagInfo is upright. The quarter-turned
+	/// ones (R90, R270, MXR90, MYR90) swap the label's width and height when drawn.
+	/// </summary>
+	public enum TagInfoOrient_E
+	{
+		ENUM_R0,
+		ENUM_R90,
+		ENUM_R180,
+		ENUM_R270,
+		ENUM_MX,
+		ENUM_MXR90,
+		ENUM_MY,
+		ENUM_MYR90
+	}
+
+	/// <summary>
+	/// In the order of MetaData._TAG_STATUS_ARRAY: "", "LOCKED", "PHASEOUT".
+	/// </summary>
+	public enum TagStatus_E
+	{
+		ENUM_NORMAL,
+		ENUM_LOCKED,
+		ENUM_PHASEOUT
+	}
+
+	/// <summary>
+	/// In the order of MetaData._sExcelDB, so (int)db picks the template file.
+	/// </summary>
+	public enum UploadDB_E
+	{
+		ENUM_EUDAMED,
+		ENUM_GUDID,
+		ENUM_NMPA,
+		ENUM_TUDID
+	}
+
 	public class TagInfo
 	{
 		public int Key;
