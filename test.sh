@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # The test command: installs what is missing, starts MariaDB (database udidb from the schema) and
-# Xvfb, runs `dotnet test` on the solution under Mono, stops what it started, and returns the
-# tests' exit code. UDI_TEST_DB_PORT picks the database port (3306 by default).
+# Xvfb, runs `dotnet test` on the solution under Mono (or, with the argument "example", the
+# example), stops what it started, and returns the exit code. UDI_TEST_DB_PORT picks the database
+# port (3306 by default).
 set -u
 cd "$(dirname "$0")"
 need=""
@@ -26,7 +27,11 @@ DNUM=$((90 + UDI_TEST_DB_PORT % 100))
 Xvfb ":$DNUM" -screen 0 1280x1024x24 >/dev/null 2>&1 &
 XPID=$!
 export DISPLAY=":$DNUM" MONO_IOMAP=all
-dotnet test UDI.slnx "$@"
+if [ "${1:-}" = example ]; then
+  { dotnet build example/Example.csproj -nologo >"$D/build.log" || { cat "$D/build.log"; false; }; } && mono example/bin/Debug/net48/Example.exe
+else
+  dotnet test UDI.slnx "$@"
+fi
 rc=$?
 kill "$XPID" "$DBPID" 2>/dev/null
 wait "$DBPID" 2>/dev/null
