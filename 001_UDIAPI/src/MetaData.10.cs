@@ -132,12 +132,13 @@ namespace UDI_API
         }
 
         /// <summary>
-        /// "yyyy/MM/dd HH:mm:ss.fff": the string order is the time order, which history sorting
-        /// relies on.
+        /// "yyyy/MM/dd HH:mm:ss.fffffff": the string order is the time order, which history sorting
+        /// relies on. The fraction is kept to the tick, since versions written within one
+        /// millisecond must still get distinct tags.
         /// </summary>
         private static string _dateTimeToString(DateTime date)
         {
-            return DateToString(date) + " " + TimeToString(date) + "." + date.Millisecond.ToString("000");
+            return DateToString(date) + " " + TimeToString(date) + "." + (date.Ticks % TimeSpan.TicksPerSecond).ToString("0000000");
         }
 
         /// <summary>
