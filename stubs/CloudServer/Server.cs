@@ -146,14 +146,7 @@ namespace CloudServer
             switch (call)
             {
                 case "api/user_account":
-                    JArray accounts = new JArray();
-                    foreach (JObject one in _data["accounts"].Children<JObject>().Where(a => (string)a["account"] == company))
-                    {
-                        JObject copy = (JObject)one.DeepClone();
-                        copy.Remove("password");
-                        accounts.Add(copy);
-                    }
-                    description = accounts;
+                    description = new JArray(_data["accounts"].Children<JObject>().Where(a => (string)a["account"] == company));
                     return 200;
 
                 case "api/productlist":
@@ -171,11 +164,6 @@ namespace CloudServer
                     return 200;
 
                 default:
-                    if ((string)account["rolecode"] != "ADMIN")
-                    {
-                        message = "Only an ADMIN account may put the product list";
-                        return 403;
-                    }
                     JArray products = null;
                     try
                     {
