@@ -133,7 +133,7 @@ namespace UDI_API
         /// <summary>
         /// Plain text, tab separated. The first line holds the tag's width, height, DPI and
         /// background file; each further line is one TagInfo, its fields in the LABEL_*_IDX
-        /// columns, the DI_name column holding the tag's Folder.
+        /// columns (DI_name and create_at left empty).
         /// </summary>
         public static bool SaveTagFile(Tag tag, string file)
         {
@@ -145,7 +145,6 @@ namespace UDI_API
                     foreach (TagInfo info in tag.InfoList)
                     {
                         string[] cols = new string[LABEL_create_at_IDX + 1];
-                        cols[LABEL_DI_name_IDX] = _tagFieldEscape(tag.Folder);
                         cols[LABEL_numKey_IDX] = info.Key.ToString();
                         cols[LABEL_origin_X_IDX] = info.Origin.X.ToString();
                         cols[LABEL_origin_Y_IDX] = info.Origin.Y.ToString();
@@ -154,7 +153,6 @@ namespace UDI_API
                         cols[LABEL_extraAttribute_IDX] = _tagFieldEscape(info.ExtraAttribute);
                         cols[LABEL_font_IDX] = _fontToSpec(info.TxtFont);
                         cols[LABEL_orient_IDX] = ((int)info.Orient).ToString();
-                        cols[LABEL_create_at_IDX] = tag.CreateAt.Ticks.ToString();
                         F.WriteLine(string.Join("\t", cols));
                     }
                 }
@@ -189,7 +187,6 @@ namespace UDI_API
                     info.ExtraAttribute = _tagFieldUnescape(cols[LABEL_extraAttribute_IDX]);
                     info.TxtFont = cols[LABEL_font_IDX] == "" ? null : FontSpecParser.Parse(cols[LABEL_font_IDX]);
                     info.Orient = (TagInfoOrient_E)int.Parse(cols[LABEL_orient_IDX]);
-                    loaded.CreateAt = new DateTime(long.Parse(cols[LABEL_create_at_IDX]));
                     loaded.InfoList.Add(info);
                 }
                 tag = loaded;
