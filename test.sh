@@ -23,10 +23,11 @@ mariadb -S "$D/sock" -uroot -e "CREATE DATABASE udidb CHARACTER SET utf8mb4;
   CREATE USER 'udi'@'127.0.0.1' IDENTIFIED BY 'udi'; CREATE USER 'udi'@'localhost' IDENTIFIED BY 'udi';
   GRANT ALL ON udidb.* TO 'udi'@'127.0.0.1'; GRANT ALL ON udidb.* TO 'udi'@'localhost';" || { cat "$D/mariadb.log"; exit 1; }
 mariadb -S "$D/sock" -uroot udidb < 001_UDIAPI/udidb.sql || exit 1
-DNUM=$((90 + UDI_TEST_DB_PORT % 100))
-Xvfb ":$DNUM" -screen 0 1280x1024x24 >/dev/null 2>&1 &
+# Xvfb takes the first free display and writes its number.
+Xvfb -displayfd 3 -screen 0 1280x1024x24 3>"$D/display" >/dev/null 2>&1 &
 XPID=$!
-export DISPLAY=":$DNUM" MONO_IOMAP=all
+for i in $(seq 50); do [ -s "$D/display" ] && break; sleep 0.2; done
+export DISPLAY=":$(head -n1 "$D/display")" MONO_IOMAP=all
 if [ "${1:-}" = example ]; then
   { dotnet build example/Example.csproj -nologo >"$D/build.log" || { cat "$D/build.log"; false; }; } && mono example/bin/Debug/net48/Example.exe
 else
