@@ -26,13 +26,7 @@ namespace UDI.Tests
 
         public static void Execute(string sql, params MySqlParameter[] args)
         {
-            using (MySqlConnection cn = new MySqlConnection("Server=127.0.0.1;Port=" + Port + ";User ID=udi;Password=udi;Database=udidb"))
-            {
-                cn.Open();
-                MySqlCommand cmd = new MySqlCommand(sql, cn);
-                cmd.Parameters.AddRange(args);
-                cmd.ExecuteNonQuery();
-            }
+            Scalar(sql, args);
         }
 
         public static object Scalar(string sql, params MySqlParameter[] args)
