@@ -40,6 +40,8 @@ namespace UDI.Tests
             Assert.Equal(123, MetaData.UDItoSerial(Full, new TagInfo()));
             Assert.Equal("04712345678903LOT7(21)SN000123", MetaData.UDItoLGTIN(Full));
             Assert.Equal(24, MetaData.UDItoSGTIN(Full, 123).Length);
+            // Item reference 678 keeps its bits whatever the serial.
+            Assert.Equal("302F4C037790A98000001141", MetaData.UDItoSGTIN("(01)08850123456787(10)LT2025B(21)QZ004417", 4417));
         }
 
         [Fact]

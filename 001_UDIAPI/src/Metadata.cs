@@ -715,7 +715,7 @@ namespace UDI_API
             // character is 'C' to 'F'.
             return "302" + _numToHex(12 + (mainCode >> 28)).ToString()
                 + _numToNHex(mainCode & 0xfffffff, 7)
-                + _numToNHex((subCode << 2) | serial >> 4, 4)
+                + _numToNHex((subCode << 2) | (long)serial >> 36, 4)
                 + _numToNHex(serial & 0xfffffffff, 9);
         }
 
