@@ -199,6 +199,10 @@ namespace UDI.Tests
             Font noSize = FontSpecParser.Parse("DejaVu Sans，italic");
             Assert.Equal(("DejaVu Sans", SystemFonts.DefaultFont.Size, GraphicsUnit.Point, FontStyle.Italic), (noSize.Name, noSize.Size, noSize.Unit, noSize.Style));
 
+            // A weight sets Bold and is not read as a size.
+            Font weight = FontSpecParser.Parse("DejaVu Sans Mono, weight=650");
+            Assert.Equal((SystemFonts.DefaultFont.Size, FontStyle.Bold), (weight.Size, weight.Style));
+
             Assert.Throws<ArgumentException>(() => FontSpecParser.Parse(" "));
         }
     }

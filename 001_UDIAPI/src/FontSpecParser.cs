@@ -192,7 +192,7 @@ namespace UDI_API
             // normalized first.
             if (!m.Success)
             {
-                m = Regex.Match(text, @"(?<![A-Za-z=])(?<num>\d+(?:\.\d+)?)\s*(?<unit>pt|px|in|mm|cm)?\b", RegexOptions.IgnoreCase);
+                m = Regex.Match(text, @"(?<![A-Za-z=\d.])(?<num>\d+(?:\.\d+)?)\s*(?<unit>pt|px|in|mm|cm)?\b", RegexOptions.IgnoreCase);
             }
             if (!m.Success) return false;
 
