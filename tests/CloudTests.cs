@@ -75,6 +75,10 @@ namespace UDI.Tests
             Assert.False(MetaData.UploadCompanyData());
             Setting.SetCompanyPassword("demo-admin");
             Assert.Equal(served.ToString(), JObject.Parse(Post("api/productlist"))["description"].ToString());
+
+            // With no server answering, the upload fails instead of throwing.
+            _server.Stop();
+            Assert.False(MetaData.UploadCompanyData());
         }
 
         [Fact]
