@@ -31,6 +31,8 @@ namespace UDI.Tests
             {
                 const int toolWindow = 0x80, topMost = 0x8, clientEdge = 0x200;
                 int before = WindowAPI.GetWindowLong(form.Handle, WindowAPI.GWL_EXSTYLE);
+                // The window starts with its own extended style: WS_EX_CONTROLPARENT | WS_EX_APPWINDOW.
+                Assert.Equal(0x50000, before);
                 form.ModifyStyleEx(0, toolWindow | topMost);
                 Assert.Equal(before | toolWindow | topMost, WindowAPI.GetWindowLong(form.Handle, WindowAPI.GWL_EXSTYLE));
                 form.ModifyStyleEx(topMost, clientEdge);

@@ -1,8 +1,10 @@
 // A plain stand-in for the Win32 window API of Windows (GetWindowLong, SetWindowLong,
-// SetWindowPos), which can't be had here. It keeps each window's extended style in memory and lets
-// SetWindowPos report success.
+// SetWindowPos), which can't be had here. It keeps each window's extended style in memory, answers
+// with the control's own extended style until one is set, and lets SetWindowPos report success.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
 
 namespace Win32Ex
 {
@@ -17,8 +19,15 @@ namespace Win32Ex
 
         public static int GetWindowLong(IntPtr hWnd, int nIndex)
         {
-            _longs.TryGetValue(Tuple.Create(hWnd, nIndex), out int value);
-            return value;
+            if (_longs.TryGetValue(Tuple.Create(hWnd, nIndex), out int value) || nIndex != GWL_EXSTYLE)
+                return value;
+            // As Windows does, a window keeps the extended style it was created with: the one its
+            // control's CreateParams give.
+            Control control = Control.FromHandle(hWnd);
+            if (control == null)
+                return 0;
+            PropertyInfo createParams = typeof(Control).GetProperty("CreateParams", BindingFlags.Instance | BindingFlags.NonPublic);
+            return ((CreateParams)createParams.GetValue(control, null)).ExStyle;
         }
 
         /// <summary>
