@@ -227,6 +227,7 @@ namespace UDI.Tests
             Assert.Equal("3", Submitted("count", lot + " ^ 2"));
             Assert.Equal("udi", Submitted("user", lot + " ^ 2"));
             Assert.Equal(lot, MetaData.CheckExist(lot, "", 1));
+            Assert.Equal(lot, MetaData.CheckExist(lot, "", 5));
 
             string single = DiB + "(21)A7";
             Assert.True(MetaData.SubmitUDI(single, "7", 1));

@@ -71,6 +71,8 @@ namespace UDI.Tests
             Assert.Equal("(01)04712345678903(21)XXX000001 ~ 000005", MetaData.FormMultiUDI("(01)04712345678903(21)XXX000001", "000001", 5));
             Assert.Equal("(01)04712345678903(21)A098 ~ 102(17)260630", MetaData.FormMultiUDI("(01)04712345678903(21)A098(17)260630", "098", 5));
             Assert.Equal("(01)04712345678903 ^ 3", MetaData.FormMultiUDI("(01)04712345678903", "", 3));
+            // Without a (21) serial, the variable digits end the code.
+            Assert.Equal("(01)04712345678903(17)260630(10)L098 ~ 100", MetaData.FormMultiUDI("(01)04712345678903(17)260630(10)L098", "098", 3));
 
             SubmitRecord rec = new SubmitRecord { UDI = "(01)04712345678903(21)AB0100(17)260630", Variable = "0098", Count = 5 };
             Assert.Equal(98, rec.GetStart());

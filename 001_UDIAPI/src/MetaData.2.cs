@@ -109,9 +109,9 @@ namespace UDI_API
 
                 string strAPIModelUrl = Setting.IsTestCloud() ? TrialServerUrl : ReleaseServerUrl;
                 strAPIModelUrl += "api/productlist";
-                string strPostData = "account=" + Setting.GetCompany()
+                string strPostData = "account=" + System.Net.WebUtility.UrlEncode(Setting.GetCompany())
                     + "&rolecode=ADMIN"
-                    + "&password=" + Setting.GetCompanyPassword();
+                    + "&password=" + System.Net.WebUtility.UrlEncode(Setting.GetCompanyPassword());
                 string str = _httpPostRequest(strAPIModelUrl, strPostData);
                 ProductListJson productListJson = null;
                 try
@@ -220,9 +220,9 @@ namespace UDI_API
                     app.Cells[iPosition++, iSub++] = "";
 
                     sheetPackage.Activate();
-                    // Cloud mode passes the children of the detail root, while local mode passes
-                    // the package itself.
-                    _hierFillNMPA(phnode.children, product.PRODUCT_PK_UNITPACKAGE.Substring(4, 14), "", app, ref iPosition1);
+                    // As in local mode, the hierarchy starts with the product's own package row.
+                    _hierFillNMPA(new List<ChildNode> { new ChildNode { UDI = phnode.UDI, QUANTITY = phnode.QUANTITY, NOTE = phnode.NOTE, children = phnode.children } },
+                        product.PRODUCT_PK_UNITPACKAGE.Substring(4, 14), "", app, ref iPosition1);
                 }
             }
             catch (Exception ex)

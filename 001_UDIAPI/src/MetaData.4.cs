@@ -92,7 +92,7 @@ namespace UDI_API
           }
           string u = (Setting.IsTestCloud() ? TrialServerUrl : ReleaseServerUrl) + "api/productlist";
           // The same credential string is reused as the prefix of every detail request.
-          string p = "account=" + Setting.GetCompany() + "&rolecode=ADMIN&password=" + Setting.GetCompanyPassword();
+          string p = "account=" + System.Net.WebUtility.UrlEncode(Setting.GetCompany()) + "&rolecode=ADMIN&password=" + System.Net.WebUtility.UrlEncode(Setting.GetCompanyPassword());
           string sResp = _httpPostRequest(u, p);
           ProductListJson pdtlistJson = null;
           try
@@ -195,7 +195,9 @@ namespace UDI_API
             ic_row1++;
 
             template.Activate();
-            _hierFillTUDID(root.children, pdct.PRODUCT_PK_UNITPACKAGE.Substring(4, 14), "", app, ref ic_row2);
+            // As in local mode, the hierarchy starts with the product's own package row.
+            _hierFillTUDID(new List<ChildNode> { new ChildNode { UDI = root.UDI, UnitsInPackage = root.UnitsInPackage, NOTE = root.NOTE, children = root.children } },
+              pdct.PRODUCT_PK_UNITPACKAGE.Substring(4, 14), "", app, ref ic_row2);
           }
         }
         catch (Exception exp)

@@ -51,7 +51,7 @@ namespace UDI_API
                 var serverUrl = Setting.IsTestCloud() ? TrialServerUrl : ReleaseServerUrl;
                 var url = serverUrl + "api/productlist";
                 // These credentials are reused as the prefix of every detail request.
-                var para = "account=" + Setting.GetCompany() + "&rolecode=ADMIN&password=" + Setting.GetCompanyPassword();
+                var para = "account=" + System.Net.WebUtility.UrlEncode(Setting.GetCompany()) + "&rolecode=ADMIN&password=" + System.Net.WebUtility.UrlEncode(Setting.GetCompanyPassword());
                 var re = _httpPostRequest(url, para);
                 ProductListJson products1Obj = null;
                 try
@@ -161,7 +161,7 @@ namespace UDI_API
                     app.Cells[depth, idx++].Value = root.EXPIRATION_DATE_SEL == "Yes" ? "Y" : "N";
                     // Advanced before the children so packaging levels start on the next row.
                     depth++;
-                    _hierFillGUDID(root.children, product1, root, "", app, ref depth);
+                    _hierFillGUDID(root.children, product1, root, root.UDI.Substring(4, 14), app, ref depth);
                 }
             }
             catch (Exception ex)

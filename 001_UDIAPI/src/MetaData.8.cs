@@ -141,182 +141,184 @@ namespace UDI_API
             {
                 // Encoding.Default is the system ANSI code page, so ERP files are not read as
                 // UTF-8.
-                StreamReader sr = new StreamReader(file, Encoding.Default);
-                int numLine = 0;
-                while (true)
+                using (StreamReader sr = new StreamReader(file, Encoding.Default))
                 {
-                    string line = sr.ReadLine();
-                    if (line == null)
+                    int numLine = 0;
+                    while (true)
                     {
-                        sr.Close();
-                        return;
-                    }
-                    numLine++;
-                    string[] items = line.Split(new char[] { ',' });
-                    PackageNode package = null;
-                    // ERP column indices are 1-based and 0 turns a column off. The remark value is
-                    // the fallback when the cell is blank or out of range.
-                    string di = Setting.GetERPDIRemark();
-                    if ((ERPDIIndex > 0) && (ERPDIIndex <= items.Length))
-                    {
-                        string diCell = items[ERPDIIndex - 1];
-                        if (!string.IsNullOrWhiteSpace(diCell))
+                        string line = sr.ReadLine();
+                        if (line == null)
                         {
-                            di = diCell;
+                            sr.Close();
+                            return;
                         }
-                    }
-                    if (!string.IsNullOrWhiteSpace(di))
-                    {
-                        if (!di.StartsWith("(01)"))
+                        numLine++;
+                        string[] items = line.Split(new char[] { ',' });
+                        PackageNode package = null;
+                        // ERP column indices are 1-based and 0 turns a column off. The remark value is
+                        // the fallback when the cell is blank or out of range.
+                        string di = Setting.GetERPDIRemark();
+                        if ((ERPDIIndex > 0) && (ERPDIIndex <= items.Length))
                         {
-                            di = "(01)" + di;
-                        }
-                        // 0x12 is 18, the length of "(01)" plus 14 digits, so any extra characters
-                        // are cut off.
-                        if (di.Length > 0x12)
-                        {
-                            di = di.Substring(0, 0x12);
-                        }
-                        package = GetPackageDI(di);
-                    }
-                    string product = string.Empty;
-                    string pkg = string.Empty;
-                    if (package == null)
-                    {
-                        product = Setting.GetERPProductRemark();
-                        if ((ERPProductIndex > 0) && (ERPProductIndex <= items.Length))
-                        {
-                            string productCell = items[ERPProductIndex - 1];
-                            if (!string.IsNullOrWhiteSpace(productCell))
+                            string diCell = items[ERPDIIndex - 1];
+                            if (!string.IsNullOrWhiteSpace(diCell))
                             {
-                                product = productCell;
+                                di = diCell;
                             }
                         }
-                        pkg = Setting.GetERPPackageRemark();
-                        if ((ERPPackageIndex > 0) && (ERPPackageIndex <= items.Length))
+                        if (!string.IsNullOrWhiteSpace(di))
                         {
-                            string packageCell = items[ERPPackageIndex - 1];
-                            if (!string.IsNullOrWhiteSpace(packageCell))
+                            if (!di.StartsWith("(01)"))
                             {
-                                pkg = packageCell;
+                                di = "(01)" + di;
                             }
-                        }
-                        if (!string.IsNullOrWhiteSpace(product) && !string.IsNullOrWhiteSpace(pkg))
-                        {
-                            package = GetPackageKeyword(product, pkg);
-                        }
-                    }
-                    // A first line that matches no package is taken as a header row and skipped
-                    // instead of being reported as an error.
-                    if ((package == null) && (numLine == 1))
-                    {
-                        continue;
-                    }
-                    if (package == null)
-                    {
-                        ERPRec rec = new ERPRec();
-                        rec.CSVName = Path.GetFileName(file);
-                        rec.CSVDate = File.GetLastWriteTime(file);
-                        rec.CSVLine = line;
-                        rec.numLine = numLine;
-                        rec.Package = null;
-                        rec.PIList = new List<KeyValuePair<string, string>>();
-                        rec.PIList.Add(new KeyValuePair<string, string>("DI", di));
-                        rec.PIList.Add(new KeyValuePair<string, string>("Product", product));
-                        rec.PIList.Add(new KeyValuePair<string, string>("Package", pkg));
-                        errList.Add(rec);
-                        continue;
-                    }
-                    // Rows for script or phaseout products go to the error list with the package
-                    // set but no PI list.
-                    if (package.Product.IsScript() || package.Product.IsPhaseout())
-                    {
-                        ERPRec phaseoutRec = new ERPRec();
-                        phaseoutRec.CSVName = Path.GetFileName(file);
-                        phaseoutRec.CSVDate = File.GetLastWriteTime(file);
-                        phaseoutRec.CSVLine = line;
-                        phaseoutRec.numLine = numLine;
-                        phaseoutRec.Package = package;
-                        errList.Add(phaseoutRec);
-                        continue;
-                    }
-                    List<KeyValuePair<string, string>> piList = new List<KeyValuePair<string, string>>();
-                    for (int i = 0; i < package.detailList.Count; i++)
-                    {
-                        int piPICode = package.detailList[i].Key;
-                        int piIndex = Setting.GetERPPIIndex(piPICode);
-                        string piVal = "";
-                        if ((piIndex > 0) && (piIndex <= items.Length) && !string.IsNullOrWhiteSpace(items[piIndex - 1]))
-                        {
-                            piVal = items[piIndex - 1];
-                            if (di.Length > 4)
+                            // 0x12 is 18, the length of "(01)" plus 14 digits, so any extra characters
+                            // are cut off.
+                            if (di.Length > 0x12)
                             {
-                                int index = piVal.IndexOf(di.Substring(4));
-                                if (index >= 0)
+                                di = di.Substring(0, 0x12);
+                            }
+                            package = GetPackageDI(di);
+                        }
+                        string product = string.Empty;
+                        string pkg = string.Empty;
+                        if (package == null)
+                        {
+                            product = Setting.GetERPProductRemark();
+                            if ((ERPProductIndex > 0) && (ERPProductIndex <= items.Length))
+                            {
+                                string productCell = items[ERPProductIndex - 1];
+                                if (!string.IsNullOrWhiteSpace(productCell))
                                 {
-                                    // Keep only what follows the 14 DI digits. For example, a cell
-                                    // "0471234567890310ABC" with DI "(01)04712345678903" gives
-                                    // "10ABC".
-                                    piVal = piVal.Substring(index + 14);
+                                    product = productCell;
+                                }
+                            }
+                            pkg = Setting.GetERPPackageRemark();
+                            if ((ERPPackageIndex > 0) && (ERPPackageIndex <= items.Length))
+                            {
+                                string packageCell = items[ERPPackageIndex - 1];
+                                if (!string.IsNullOrWhiteSpace(packageCell))
+                                {
+                                    pkg = packageCell;
+                                }
+                            }
+                            if (!string.IsNullOrWhiteSpace(product) && !string.IsNullOrWhiteSpace(pkg))
+                            {
+                                package = GetPackageKeyword(product, pkg);
+                            }
+                        }
+                        // A first line that matches no package is taken as a header row and skipped
+                        // instead of being reported as an error.
+                        if ((package == null) && (numLine == 1))
+                        {
+                            continue;
+                        }
+                        if (package == null)
+                        {
+                            ERPRec rec = new ERPRec();
+                            rec.CSVName = Path.GetFileName(file);
+                            rec.CSVDate = File.GetLastWriteTime(file);
+                            rec.CSVLine = line;
+                            rec.numLine = numLine;
+                            rec.Package = null;
+                            rec.PIList = new List<KeyValuePair<string, string>>();
+                            rec.PIList.Add(new KeyValuePair<string, string>("DI", di));
+                            rec.PIList.Add(new KeyValuePair<string, string>("Product", product));
+                            rec.PIList.Add(new KeyValuePair<string, string>("Package", pkg));
+                            errList.Add(rec);
+                            continue;
+                        }
+                        // Rows for script or phaseout products go to the error list with the package
+                        // set but no PI list.
+                        if (package.Product.IsScript() || package.Product.IsPhaseout())
+                        {
+                            ERPRec phaseoutRec = new ERPRec();
+                            phaseoutRec.CSVName = Path.GetFileName(file);
+                            phaseoutRec.CSVDate = File.GetLastWriteTime(file);
+                            phaseoutRec.CSVLine = line;
+                            phaseoutRec.numLine = numLine;
+                            phaseoutRec.Package = package;
+                            errList.Add(phaseoutRec);
+                            continue;
+                        }
+                        List<KeyValuePair<string, string>> piList = new List<KeyValuePair<string, string>>();
+                        for (int i = 0; i < package.detailList.Count; i++)
+                        {
+                            int piPICode = package.detailList[i].Key;
+                            int piIndex = Setting.GetERPPIIndex(piPICode);
+                            string piVal = "";
+                            if ((piIndex > 0) && (piIndex <= items.Length) && !string.IsNullOrWhiteSpace(items[piIndex - 1]))
+                            {
+                                piVal = items[piIndex - 1];
+                                if (di.Length > 4)
+                                {
+                                    int index = piVal.IndexOf(di.Substring(4));
+                                    if (index >= 0)
+                                    {
+                                        // Keep only what follows the 14 DI digits. For example, a cell
+                                        // "0471234567890310ABC" with DI "(01)04712345678903" gives
+                                        // "10ABC".
+                                        piVal = piVal.Substring(index + 14);
+                                    }
+                                }
+                            }
+                            // Stop at the first PI with no value. The count check below then sends the
+                            // row to the error list with the PIs collected so far.
+                            if (string.IsNullOrEmpty(piVal))
+                            {
+                                break;
+                            }
+                            string piContent = Setting.GetERPPIRemark(piPICode);
+                            piList.Add(new KeyValuePair<string, string>(piVal, piContent));
+                        }
+                        if (piList.Count != package.detailList.Count)
+                        {
+                            ERPRec piErrRec = new ERPRec();
+                            piErrRec.CSVName = Path.GetFileName(file);
+                            piErrRec.CSVDate = File.GetLastWriteTime(file);
+                            piErrRec.CSVLine = line;
+                            piErrRec.numLine = numLine;
+                            piErrRec.Package = package;
+                            piErrRec.PIList = piList;
+                            errList.Add(piErrRec);
+                            continue;
+                        }
+                        ERPRec item = new ERPRec();
+                        item.CSVName = Path.GetFileName(file);
+                        item.CSVDate = File.GetLastWriteTime(file);
+                        item.CSVLine = line;
+                        item.numLine = numLine;
+                        string count = Setting.GetERPCountRemark();
+                        if ((ERPCountIndex > 0) && (ERPCountIndex <= items.Length))
+                        {
+                            string countCell = items[ERPCountIndex - 1];
+                            if (!string.IsNullOrWhiteSpace(countCell))
+                            {
+                                count = countCell;
+                            }
+                        }
+                        item.Count = count;
+                        item.Package = package;
+                        item.PIList = piList;
+                        // LabelDataList stays null when no mapped label column has a value.
+                        foreach (KeyValuePair<string, int> pair in KVList)
+                        {
+                            int index = pair.Value;
+                            if ((index > 0) && (index <= items.Length))
+                            {
+                                string val = items[index - 1];
+                                if (!string.IsNullOrWhiteSpace(val))
+                                {
+                                    if (item.LabelDataList == null)
+                                    {
+                                        item.LabelDataList = new List<KeyValuePair<string, string>>();
+                                    }
+                                    item.LabelDataList.Add(new KeyValuePair<string, string>(pair.Key, val));
                                 }
                             }
                         }
-                        // Stop at the first PI with no value. The count check below then sends the
-                        // row to the error list with the PIs collected so far.
-                        if (string.IsNullOrEmpty(piVal))
-                        {
-                            break;
-                        }
-                        string piContent = Setting.GetERPPIRemark(piPICode);
-                        piList.Add(new KeyValuePair<string, string>(piVal, piContent));
+                        recList.Add(item);
                     }
-                    if (piList.Count != package.detailList.Count)
-                    {
-                        ERPRec piErrRec = new ERPRec();
-                        piErrRec.CSVName = Path.GetFileName(file);
-                        piErrRec.CSVDate = File.GetLastWriteTime(file);
-                        piErrRec.CSVLine = line;
-                        piErrRec.numLine = numLine;
-                        piErrRec.Package = package;
-                        piErrRec.PIList = piList;
-                        errList.Add(piErrRec);
-                        continue;
-                    }
-                    ERPRec item = new ERPRec();
-                    item.CSVName = Path.GetFileName(file);
-                    item.CSVDate = File.GetLastWriteTime(file);
-                    item.CSVLine = line;
-                    item.numLine = numLine;
-                    string count = Setting.GetERPCountRemark();
-                    if ((ERPCountIndex > 0) && (ERPCountIndex <= items.Length))
-                    {
-                        string countCell = items[ERPCountIndex - 1];
-                        if (!string.IsNullOrWhiteSpace(countCell))
-                        {
-                            count = countCell;
-                        }
-                    }
-                    item.Count = count;
-                    item.Package = package;
-                    item.PIList = piList;
-                    // LabelDataList stays null when no mapped label column has a value.
-                    foreach (KeyValuePair<string, int> pair in KVList)
-                    {
-                        int index = pair.Value;
-                        if ((index > 0) && (index <= items.Length))
-                        {
-                            string val = items[index - 1];
-                            if (!string.IsNullOrWhiteSpace(val))
-                            {
-                                if (item.LabelDataList == null)
-                                {
-                                    item.LabelDataList = new List<KeyValuePair<string, string>>();
-                                }
-                                item.LabelDataList.Add(new KeyValuePair<string, string>(pair.Key, val));
-                            }
-                        }
-                    }
-                    recList.Add(item);
                 }
             }
             catch
@@ -329,52 +331,54 @@ namespace UDI_API
             string line;
             try
             {
-                StreamWriter F = new StreamWriter(csvFile, false, Encoding.UTF8);
-                line = "UDI,Count,PI_1,PI_2,PI_3,PI_4,PI_5,PI_6,PrintDate,PrintUser,PrintLabel,PrintRemark";
-                F.WriteLine(line);
-                SubmitListIter iter = new SubmitListIter(printList, false);
-                line = "";
-                string udi;
-                List<KeyValuePair<string, string>> newPI = null;
-                while ((udi = iter.NextUDI(out newPI)) != null)
+                using (StreamWriter F = new StreamWriter(csvFile, false, Encoding.UTF8))
                 {
-                    SubmitRecord rec = iter.CurrRec();
-                    // A count above 1 is written only for records without a Variable. Every other
-                    // UDI line gets a count of 1.
-                    if ((rec.Count > 1) && string.IsNullOrEmpty(rec.Variable))
-                    {
-                        line = udi + "," + rec.Count.ToString();
-                    }
-                    else
-                    {
-                        line = udi + ",1";
-                    }
-                    List<KeyValuePair<int, string>> codeList = UDItoCodeList(udi);
-                    for (int i = 0; i < codeList.Count; i++)
-                    {
-                        line = line + "," + codeList[i].Value;
-                    }
-                    PrintRecord record = QueryPrintUDI(udi, false);
-                    if (record != null)
-                    {
-                        // Pad to six PI columns so PrintDate lines up with its header column. For
-                        // example, 2 codes add 4 commas. Rows without a print record get no
-                        // padding and end after the PI values.
-                        for (int i = 0; i < (6 - codeList.Count); i++)
-                        {
-                            line = line + ",";
-                        }
-                        line = line + "," + record.Date.ToString();
-                        line = line + "," + record.Usr;
-                        line = line + "," + record.Tag;
-                        if (!string.IsNullOrEmpty(record.Remark))
-                        {
-                            line = line + "," + record.Remark;
-                        }
-                    }
+                    line = "UDI,Count,PI_1,PI_2,PI_3,PI_4,PI_5,PI_6,PrintDate,PrintUser,PrintLabel,PrintRemark";
                     F.WriteLine(line);
+                    SubmitListIter iter = new SubmitListIter(printList, false);
+                    line = "";
+                    string udi;
+                    List<KeyValuePair<string, string>> newPI = null;
+                    while ((udi = iter.NextUDI(out newPI)) != null)
+                    {
+                        SubmitRecord rec = iter.CurrRec();
+                        // A count above 1 is written only for records without a Variable. Every other
+                        // UDI line gets a count of 1.
+                        if ((rec.Count > 1) && string.IsNullOrEmpty(rec.Variable))
+                        {
+                            line = udi + "," + rec.Count.ToString();
+                        }
+                        else
+                        {
+                            line = udi + ",1";
+                        }
+                        List<KeyValuePair<int, string>> codeList = UDItoCodeList(udi);
+                        for (int i = 0; i < codeList.Count; i++)
+                        {
+                            line = line + "," + codeList[i].Value;
+                        }
+                        PrintRecord record = QueryPrintUDI(udi, false);
+                        if (record != null)
+                        {
+                            // Pad to six PI columns so PrintDate lines up with its header column. For
+                            // example, 2 codes add 4 commas. Rows without a print record get no
+                            // padding and end after the PI values.
+                            for (int i = 0; i < (6 - codeList.Count); i++)
+                            {
+                                line = line + ",";
+                            }
+                            line = line + "," + record.Date.ToString();
+                            line = line + "," + record.Usr;
+                            line = line + "," + record.Tag;
+                            if (!string.IsNullOrEmpty(record.Remark))
+                            {
+                                line = line + "," + record.Remark;
+                            }
+                        }
+                        F.WriteLine(line);
+                    }
+                    F.Close();
                 }
-                F.Close();
             }
             catch (Exception exception)
             {
@@ -400,9 +404,8 @@ namespace UDI_API
                     {
                         SubmitRecord rec = new SubmitRecord();
                         rec.UDI = eles[0];
-                        int count = 1;
-                        int.TryParse(eles[1], out count);
-                        rec.Count = count;
+                        int count;
+                        rec.Count = int.TryParse(eles[1], out count) ? count : 1;
                         printList.Add(rec);
                     }
                 }
@@ -494,6 +497,13 @@ namespace UDI_API
             // Set Folder before closing the previous package, so the extracted files can be
             // deleted when this package is closed later.
             tag.Folder = tmpFolder;
+            // The same package loaded again shares this folder, so its old tag is dropped without
+            // deleting the folder.
+            if (_printPackageTag != null && _printPackageTag.Folder == tmpFolder)
+            {
+                _printPackageTag.InfoList.Clear();
+                _printPackageTag = null;
+            }
             // Release any previously loaded package and its temp folder before this one becomes
             // current.
             ClosePrintPackage();
@@ -553,42 +563,44 @@ namespace UDI_API
             string title;
             try
             {
-                StreamWriter F = new StreamWriter(csvFile, false, Encoding.UTF8);
-                string lang = Setting.GetLang();
-                if (lang == "zh-Hant")
+                using (StreamWriter F = new StreamWriter(csvFile, false, Encoding.UTF8))
                 {
-                    title = "產品,型號,DI,UoU_DI,上層DI,包裝,數量,PI_1,PI_2,PI_3,PI_4,PI_5,PI_6";
-                }
-                else if (lang == "zh-Hans")
-                {
-                    title = "产品,型号,DI,UoU_DI,上层DI,包装,数量,PI_1,PI_2,PI_3,PI_4,PI_5,PI_6";
-                }
-                else
-                {
-                    title = "Product,Model,DI,UoU_DI,ParentDI,Package,Quantity,PI_1,PI_2,PI_3,PI_4,PI_5,PI_6";
-                }
-                F.WriteLine(title);
-                List<ProductNode> prodList = GetProductList();
-                // With no product list, the file still gets its header and the export counts as
-                // successful.
-                if (prodList == null)
-                {
-                    F.Close();
-                    return true;
-                }
-                foreach (ProductNode prod in prodList)
-                {
-                    // Script and phaseout products are left out of the export.
-                    if (!prod.IsScript() && !prod.IsPhaseout())
+                    string lang = Setting.GetLang();
+                    if (lang == "zh-Hant")
                     {
-                        PackageNode root = GetPackageDI(prod.DI);
-                        if (root != null)
+                        title = "產品,型號,DI,UoU_DI,上層DI,包裝,數量,PI_1,PI_2,PI_3,PI_4,PI_5,PI_6";
+                    }
+                    else if (lang == "zh-Hans")
+                    {
+                        title = "产品,型号,DI,UoU_DI,上层DI,包装,数量,PI_1,PI_2,PI_3,PI_4,PI_5,PI_6";
+                    }
+                    else
+                    {
+                        title = "Product,Model,DI,UoU_DI,ParentDI,Package,Quantity,PI_1,PI_2,PI_3,PI_4,PI_5,PI_6";
+                    }
+                    F.WriteLine(title);
+                    List<ProductNode> prodList = GetProductList();
+                    // With no product list, the file still gets its header and the export counts as
+                    // successful.
+                    if (prodList == null)
+                    {
+                        F.Close();
+                        return true;
+                    }
+                    foreach (ProductNode prod in prodList)
+                    {
+                        // Script and phaseout products are left out of the export.
+                        if (!prod.IsScript() && !prod.IsPhaseout())
                         {
-                            _hierExportProdUDI(root, 0, prod, F, null);
+                            PackageNode root = GetPackageDI(prod.DI);
+                            if (root != null)
+                            {
+                                _hierExportProdUDI(root, 0, prod, F, null);
+                            }
                         }
                     }
+                    F.Close();
                 }
-                F.Close();
             }
             catch (Exception exception)
             {
@@ -606,82 +618,84 @@ namespace UDI_API
             {
                 // Byte-order-mark detection lets the UTF-8 file from ExportProdUDI be read back,
                 // including its BOM.
-                StreamReader F = new StreamReader(csvFile, true);
-                string line = "";
-                string[] eles = null;
-                while ((line = F.ReadLine()) != null)
+                using (StreamReader F = new StreamReader(csvFile, true))
                 {
-                    eles = line.Split(new char[] { ',' });
-                    // Rows with fewer than 13 cells are ignored. The header row is rejected by the
-                    // DI check below.
-                    if (eles.Length < 13)
+                    string line = "";
+                    string[] eles = null;
+                    while ((line = F.ReadLine()) != null)
                     {
-                        continue;
-                    }
-                    int index = 0;
-                    string product = eles[index++];
-                    string model = eles[index++];
-                    string DI = eles[index++];
-                    // A bare 14-digit GTIN is accepted and given the "(01)" prefix.
-                    if (DI.Length == 14)
-                    {
-                        DI = "(01)" + DI;
-                    }
-                    // The 14th digit must equal the check digit computed over the 14 digits.
-                    if ((DI.Length == 18) && DI.StartsWith("(01)") && DI.Substring(4).All<char>(new Func<char, bool>(char.IsDigit)) &&
-                        (SolveDIChecksum(DI.Substring(4)) == (DI[17] - '0')))
-                    {
-                        // DIs already in the database are counted in nExist and never overwritten.
-                        if (GetPackageDI(DI) != null)
+                        eles = line.Split(new char[] { ',' });
+                        // Rows with fewer than 13 cells are ignored. The header row is rejected by the
+                        // DI check below.
+                        if (eles.Length < 13)
                         {
-                            nExist++;
                             continue;
                         }
-                        string uouDI = eles[index++];
-                        string parentDI = eles[index++];
-                        PackageNode parent = null;
-                        // If the parent DI is blank or unknown, the row is added as a new
-                        // top-level product instead of a package.
-                        if (!string.IsNullOrEmpty(parentDI))
+                        int index = 0;
+                        string product = eles[index++];
+                        string model = eles[index++];
+                        string DI = eles[index++];
+                        // A bare 14-digit GTIN is accepted and given the "(01)" prefix.
+                        if (DI.Length == 14)
                         {
-                            parent = GetPackageDI(parentDI);
+                            DI = "(01)" + DI;
                         }
-                        string packageRemark = eles[index++];
-                        int quantity;
-                        if (!int.TryParse(eles[index++], out quantity))
+                        // The 14th digit must equal the check digit computed over the 14 digits.
+                        if ((DI.Length == 18) && DI.StartsWith("(01)") && DI.Substring(4).All<char>(new Func<char, bool>(char.IsDigit)) &&
+                            (SolveDIChecksum(DI.Substring(4)) == (DI[17] - '0')))
                         {
-                            quantity = 1;
-                        }
-                        List<int> piList = new List<int>();
-                        // PI code columns are indices 7 to 12. Reading stops at the first empty or
-                        // non-numeric cell.
-                        for (; index < 13; index++)
-                        {
-                            int supportIndex;
-                            if (string.IsNullOrEmpty(eles[index]) || !int.TryParse(eles[index], out supportIndex))
+                            // DIs already in the database are counted in nExist and never overwritten.
+                            if (GetPackageDI(DI) != null)
                             {
-                                break;
+                                nExist++;
+                                continue;
                             }
-                            piList.Add(PICodeToSupportIndex(supportIndex));
-                        }
-                        // Rows without at least one PI code are skipped and not counted.
-                        if (piList.Count >= 1)
-                        {
-                            if (parent == null)
+                            string uouDI = eles[index++];
+                            string parentDI = eles[index++];
+                            PackageNode parent = null;
+                            // If the parent DI is blank or unknown, the row is added as a new
+                            // top-level product instead of a package.
+                            if (!string.IsNullOrEmpty(parentDI))
                             {
-                                if (AddProduct(product, model, DI, uouDI, packageRemark, quantity, piList))
+                                parent = GetPackageDI(parentDI);
+                            }
+                            string packageRemark = eles[index++];
+                            int quantity;
+                            if (!int.TryParse(eles[index++], out quantity))
+                            {
+                                quantity = 1;
+                            }
+                            List<int> piList = new List<int>();
+                            // PI code columns are indices 7 to 12. Reading stops at the first empty or
+                            // non-numeric cell.
+                            for (; index < 13; index++)
+                            {
+                                int supportIndex;
+                                if (string.IsNullOrEmpty(eles[index]) || !int.TryParse(eles[index], out supportIndex))
+                                {
+                                    break;
+                                }
+                                piList.Add(PICodeToSupportIndex(supportIndex));
+                            }
+                            // Rows without at least one PI code are skipped and not counted.
+                            if (piList.Count >= 1)
+                            {
+                                if (parent == null)
+                                {
+                                    if (AddProduct(product, model, DI, uouDI, packageRemark, quantity, piList))
+                                    {
+                                        nNew++;
+                                    }
+                                }
+                                else if (AddPackage(parent, DI, packageRemark, quantity, piList))
                                 {
                                     nNew++;
                                 }
                             }
-                            else if (AddPackage(parent, DI, packageRemark, quantity, piList))
-                            {
-                                nNew++;
-                            }
                         }
                     }
+                    F.Close();
                 }
-                F.Close();
             }
             catch (Exception exception)
             {

@@ -170,40 +170,42 @@ namespace UDI_API
             List<ErrorDI> errList = new List<ErrorDI>();
             List<ErrorDI> correctList = new List<ErrorDI>();
 
-            StreamReader reader = File.OpenText(@"C:\Users\user\Downloads\results (1).csv");
-            string info;
-            int recCount = 0;
-            while (null != (info = reader.ReadLine()))
+            using (StreamReader reader = File.OpenText(@"C:\Users\user\Downloads\results (1).csv"))
             {
-                recCount++;
-                string[] sattrs = info.Split(
-                    new string[] { "\",\"" },
-                    StringSplitOptions.RemoveEmptyEntries);
-                string sourceDI = sattrs[4];
-                int idx = 0;
-                // The search starts at offset 4, and a result of -1 ends the loop. Fewer than 14
-                // characters after a "(01)" make Substring throw.
-                while (sourceDI.Length > idx + 4 && 0 < (idx = sourceDI.IndexOf("(01)", idx + 4)))
+                string info;
+                int recCount = 0;
+                while (null != (info = reader.ReadLine()))
                 {
-                    errCount++;
-                    string sDI = sourceDI.Substring(idx + 4, 14);
-                    int oriChecksum = sDI[13] - '0';
-                    int checksum = SolveDIChecksum(sDI);
-                    ErrorDI erro = new ErrorDI();
-                    erro.PRIMARY_UDI_DI = sattrs[0];
-                    erro.C_ACCOUNT = sattrs[1];
-                    erro.DI = "(01)" + sDI;
-                    erro.CheckSum = checksum;
-                    if (oriChecksum != checksum)
+                    recCount++;
+                    string[] sattrs = info.Split(
+                        new string[] { "\",\"" },
+                        StringSplitOptions.RemoveEmptyEntries);
+                    string sourceDI = sattrs[4];
+                    int idx = 0;
+                    // The search starts at offset 4, and a result of -1 ends the loop. Fewer than 14
+                    // characters after a "(01)" make Substring throw.
+                    while (sourceDI.Length > idx + 4 && 0 < (idx = sourceDI.IndexOf("(01)", idx + 4)))
                     {
-                        errList.Add(erro);
-                        continue;
+                        errCount++;
+                        string sDI = sourceDI.Substring(idx + 4, 14);
+                        int oriChecksum = sDI[13] - '0';
+                        int checksum = SolveDIChecksum(sDI);
+                        ErrorDI erro = new ErrorDI();
+                        erro.PRIMARY_UDI_DI = sattrs[0];
+                        erro.C_ACCOUNT = sattrs[1];
+                        erro.DI = "(01)" + sDI;
+                        erro.CheckSum = checksum;
+                        if (oriChecksum != checksum)
+                        {
+                            errList.Add(erro);
+                            continue;
+                        }
+                        correctList.Add(erro);
                     }
-                    correctList.Add(erro);
                 }
+                reader.Close();
+                return true;
             }
-            reader.Close();
-            return true;
         }
 
         /// <summary>
@@ -225,8 +227,8 @@ namespace UDI_API
 
             string sApiUrl = Setting.IsTestCloud() ? MetaData.TrialServerUrl : MetaData.ReleaseServerUrl;
             string sApi = sApiUrl + "api/user_account";
-            string sPostData = "account=" + Setting.GetCompany() + "&rolecode=ADMIN&password="
-                + Setting.GetCompanyPassword();
+            string sPostData = "account=" + System.Net.WebUtility.UrlEncode(Setting.GetCompany()) + "&rolecode=ADMIN&password="
+                + System.Net.WebUtility.UrlEncode(Setting.GetCompanyPassword());
             // Returns at the first difference, so the product list is fetched only when the
             // account response matches.
             if (_httpPostRequest(sApi, sPostData).GetHashCode() != Setting.GetUserHashCode())
@@ -251,8 +253,8 @@ namespace UDI_API
         {
             string sApiUrl = Setting.IsTestCloud() ? MetaData.TrialServerUrl : MetaData.ReleaseServerUrl;
             string sApi = sApiUrl + "api/putProductList";
-            string sPostData = "account=" + Setting.GetCompany() + "&rolecode=ADMIN&password="
-                + Setting.GetCompanyPassword();
+            string sPostData = "account=" + System.Net.WebUtility.UrlEncode(Setting.GetCompany()) + "&rolecode=ADMIN&password="
+                + System.Net.WebUtility.UrlEncode(Setting.GetCompanyPassword());
 
             ProductListJson productJson = new ProductListJson();
             productJson.status = "200";
@@ -273,7 +275,7 @@ namespace UDI_API
                 productJson.description.Add(product);
             }
             string sData = Newtonsoft.Json.JsonConvert.SerializeObject(productJson);
-            sPostData = sPostData + "&data=" + sData;
+            sPostData = sPostData + "&data=" + System.Net.WebUtility.UrlEncode(sData);
             string sResult = _httpPostRequest(sApi, sPostData);
             ResponseCode role;
             try
@@ -1046,8 +1048,8 @@ namespace UDI_API
         /// <summary>
         /// When an AI follows the (21) serial, the variable digits sit just before it. With
         /// "(01)X(21)A001(17)Y" and nDigit 3, sConstant becomes "(01)X(21)A" and sNextPI becomes
-        /// "(17)Y". When no '(' follows, both are left as given and sNextPI stays null, which
-        /// concatenates as empty.
+        /// "(17)Y". When no '(' follows, or the code has no (21), both are left as given and
+        /// sNextPI stays null, which concatenates as empty.
         /// </summary>
         public static void _solveNextPI(string sUDI, int nDigit, ref string sConstant, out string sNextPI)
         {
@@ -1057,6 +1059,10 @@ namespace UDI_API
                 return;
             }
             int serialAI = sUDI.IndexOf("(21)");
+            if (serialAI < 0)
+            {
+                return;
+            }
             int nextStart = sUDI.IndexOf('(', serialAI + 4);
             if (nextStart > 0)
             {
@@ -1093,7 +1099,8 @@ namespace UDI_API
         /// </summary>
         public static string CheckExist(string sUDI, string sVariable, int count)
         {
-            if (1 == count)
+            // A repeated code (no variable) is stored under sUDI itself, whatever the count.
+            if (1 == count || string.IsNullOrEmpty(sVariable))
             {
                 return _checkOneExist(sUDI);
             }

@@ -201,25 +201,17 @@ namespace CloudServer
         }
 
         /// <summary>
-        /// Splits a form body as UDI_API sends it: name=value pairs joined by '&amp;', not
-        /// url-encoded. data is the last field and holds raw JSON, so it takes everything after
-        /// "data=".
+        /// Splits a url-encoded form body into its name=value pairs, each decoded.
         /// </summary>
         public static Dictionary<string, string> ParseForm(string body)
         {
             Dictionary<string, string> form = new Dictionary<string, string>();
-            int at = body.StartsWith("data=") ? 0 : body.IndexOf("&data=");
-            if (at >= 0)
-            {
-                form["data"] = body.Substring(body.IndexOf("data=", at) + 5);
-                body = body.Substring(0, at);
-            }
             foreach (string pair in body.Split('&'))
             {
                 int eq = pair.IndexOf('=');
                 if (eq > 0)
                 {
-                    form[pair.Substring(0, eq)] = pair.Substring(eq + 1);
+                    form[WebUtility.UrlDecode(pair.Substring(0, eq))] = WebUtility.UrlDecode(pair.Substring(eq + 1));
                 }
             }
             return form;

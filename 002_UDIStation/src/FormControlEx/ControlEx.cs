@@ -67,10 +67,10 @@ namespace FormControlEx
 			Point p1 = new Point(10, anchor.Location.Y - 10);
 			Point p2 = new Point(anchor.Parent.ClientRectangle.Width - 10, anchor.Location.Y - 10);
 
-			g.DrawLine(new Pen(SystemColors.ControlDark), p1, p2);
+			g.DrawLine(SystemPens.ControlDark, p1, p2);
 			p1.Offset(0, 1);
 			p2.Offset(0, 1);
-			g.DrawLine(new Pen(Color.White), p1, p2);
+			g.DrawLine(Pens.White, p1, p2);
 		}
 
 		/// <summary>
@@ -318,6 +318,7 @@ namespace FormControlEx
 				int y = (pictureBox.Height - newHeight) / 2;
 				g.DrawImage(scaledImage, x, y, newWidth, newHeight);
 			}
+			scaledImage.Dispose();
 
 			// 设置背景图片
 			pictureBox.BackgroundImage = finalImage;
