@@ -22,7 +22,7 @@ for i in $(seq 60); do mariadb -S "$D/sock" -uroot -e 'SELECT 1' >/dev/null 2>&1
 mariadb -S "$D/sock" -uroot -e "CREATE DATABASE udidb CHARACTER SET utf8mb4;
   CREATE USER 'udi'@'127.0.0.1' IDENTIFIED BY 'udi'; CREATE USER 'udi'@'localhost' IDENTIFIED BY 'udi';
   GRANT ALL ON udidb.* TO 'udi'@'127.0.0.1'; GRANT ALL ON udidb.* TO 'udi'@'localhost';" || { cat "$D/mariadb.log"; exit 1; }
-mariadb -S "$D/sock" -uroot udidb < 001_UDIAPI/udidb.sql || exit 1
+mariadb -S "$D/sock" -uroot udidb < UDI_API/udidb.sql || exit 1
 # Xvfb takes the first free display and writes its number.
 Xvfb -displayfd 3 -screen 0 1280x1024x24 3>"$D/display" >/dev/null 2>&1 &
 XPID=$!
