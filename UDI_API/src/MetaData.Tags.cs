@@ -11,11 +11,6 @@ namespace UDI_API
     public partial class MetaData
     {
         /// <summary>
-        /// The AI that GetSampleUDI compares with it is 30.
-        /// </summary>
-        public const int MAX_TAG_SIZE_CM = 30;
-
-        /// <summary>
         /// The key of each kind of TagInfo. A PI-code key is the AI number itself (SupportPICode),
         /// and an ERP-data key is TAG_KEY_ERP_DATA plus the index of its ERP label column. No key
         /// belongs to two kinds.

@@ -141,21 +141,21 @@ namespace UDI_API
             {
                 return -1;
             }
-            int localSum = 0;
-            int partSum = 0;
+            int evenSum = 0;
+            int oddSum = 0;
             int idx = 0;
             for (; idx < 13; idx++)
             {
                 if (0 == (idx % 2))
                 {
-                    localSum += (sDI[idx] - '0');
+                    evenSum += (sDI[idx] - '0');
                 }
                 else
                 {
-                    partSum += (sDI[idx] - '0');
+                    oddSum += (sDI[idx] - '0');
                 }
             }
-            int sum = (localSum * 3 + partSum) % 10;
+            int sum = (evenSum * 3 + oddSum) % 10;
             // A sum that is 0 mod 10 gives check digit 0, not 10.
             if (0 != sum)
             {
@@ -190,17 +190,17 @@ namespace UDI_API
                         string sDI = sourceDI.Substring(idx + 4, 14);
                         int oriChecksum = sDI[13] - '0';
                         int checksum = SolveDIChecksum(sDI);
-                        ErrorDI erro = new ErrorDI();
-                        erro.PRIMARY_UDI_DI = sattrs[0];
-                        erro.C_ACCOUNT = sattrs[1];
-                        erro.DI = "(01)" + sDI;
-                        erro.CheckSum = checksum;
+                        ErrorDI error = new ErrorDI();
+                        error.PRIMARY_UDI_DI = sattrs[0];
+                        error.C_ACCOUNT = sattrs[1];
+                        error.DI = "(01)" + sDI;
+                        error.CheckSum = checksum;
                         if (oriChecksum != checksum)
                         {
-                            errList.Add(erro);
+                            errList.Add(error);
                             continue;
                         }
-                        correctList.Add(erro);
+                        correctList.Add(error);
                     }
                 }
                 reader.Close();
@@ -277,19 +277,19 @@ namespace UDI_API
             string sData = Newtonsoft.Json.JsonConvert.SerializeObject(productJson);
             sPostData = sPostData + "&data=" + System.Net.WebUtility.UrlEncode(sData);
             string sResult = _httpPostRequest(sApi, sPostData);
-            ResponseCode role;
+            ResponseCode response;
             try
             {
-                role = Newtonsoft.Json.JsonConvert.DeserializeObject<ResponseCode>(sResult);
+                response = Newtonsoft.Json.JsonConvert.DeserializeObject<ResponseCode>(sResult);
             }
             catch (Exception ex)
             {
                 _cnMsg = "Put Product List data from cloud server failed for:\n" + ex.ToString() + "\n\t" + sResult;
                 return false;
             }
-            if (role.status != "200")
+            if (response.status != "200")
             {
-                _cnMsg = "Put Product List data from cloud server failed for:\n" + role.description;
+                _cnMsg = "Put Product List data from cloud server failed for:\n" + response.description;
                 return false;
             }
             return true;
@@ -962,7 +962,7 @@ namespace UDI_API
                     sUDI = sUDI + "(22)" + "ABC1234";
                     continue;
                 }
-                if (MetaData.MAX_TAG_SIZE_CM == pair.Key)
+                if (30 == pair.Key)
                 {
                     sUDI = sUDI + "(30)" + "12345678";
                     continue;
@@ -1135,8 +1135,7 @@ namespace UDI_API
                 string middle = sConstant + num++.ToString().PadLeft(nDigit, '0') + sNextPI;
                 if (digit2 > 0)
                 {
-                    string sAfter = middle.Substring(0, poLen) + num2++.ToString().PadLeft(digit2, '0') + middle.Substring(poEnd);
-                    middle = sAfter;
+                    middle = middle.Substring(0, poLen) + num2++.ToString().PadLeft(digit2, '0') + middle.Substring(poEnd);
                 }
                 string result = _checkOneExist(middle);
                 if ("" != result)
@@ -1252,8 +1251,7 @@ namespace UDI_API
                 string middle = sConstant + num++.ToString().PadLeft(nDigit, '0') + sNextPI;
                 if (digit2 > 0)
                 {
-                    string sAfter = middle.Substring(0, poLen) + num2++.ToString().PadLeft(digit2, '0') + middle.Substring(poEnd);
-                    middle = sAfter;
+                    middle = middle.Substring(0, poLen) + num2++.ToString().PadLeft(digit2, '0') + middle.Substring(poEnd);
                 }
                 if (!_insertOneUDI(middle, sVariable, count, sNote))
                 {
