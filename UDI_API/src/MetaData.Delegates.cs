@@ -1,5 +1,3 @@
-using MySql.Data.MySqlClient;
-
 namespace UDI_API;
 
 public partial class MetaData

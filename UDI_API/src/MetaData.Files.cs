@@ -1,7 +1,6 @@
 namespace UDI_API
 {
     using MySql.Data.MySqlClient;
-    using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
@@ -11,8 +10,6 @@ namespace UDI_API
     using System.IO.Compression;
     using System.Linq;
     using System.Text;
-    using System.Windows.Forms;
-    using System.Xml.Serialization;
 
     public partial class MetaData
     {
@@ -35,11 +32,10 @@ namespace UDI_API
         private static Dictionary<string, PackageNode> _packageMap = null;
         /// <summary>
         /// Each position lines up with SortPIWeight, PIFormat, PIDetail and the three name arrays,
-        /// so reorder or extend them together. The hex entries are decimal AI numbers written in
-        /// hex, e.g. 0x11 is 17 and 0x5b is 91.
+        /// so reorder or extend them together.
         /// </summary>
-        public static int[] SupportPICode = new int[] { 10, 11, 0x10, 0x11, 0x15, 0x16, 240, 250, 30, 0x25, 0x5b, 0x5c };
-        private static int[] SortPIWeight = new int[] { 310, 0x6f, 0x74, 0x75, 0x141, 0xde, 340, 350, 230, 0xed, 0x123, 0x124 };
+        public static int[] SupportPICode = new int[] { 10, 11, 16, 17, 21, 22, 240, 250, 30, 37, 91, 92 };
+        private static int[] SortPIWeight = new int[] { 310, 111, 116, 117, 321, 222, 340, 350, 230, 237, 291, 292 };
         public static string[] PIFormat = new string[] { "(10)X..20", "(11)N6", "(16)N6", "(17)N6", "(21)X..20", "(22)X..20", "(240)X..20", "(250)X..20", "(30)N8", "(37)N8", "(91)X..90", "(92)X..90" };
         private static string[] PIDetail = new string[] { "(10)Batch or lot number", "(11)Production date (YYMMDD)", "(16)Sell by date (YYMMDD)", "(17)Expiration date (YYMMDD)", "(21)Serial number", "(22)Consumer product variant", "(240)Additional item identification", "(250)Second serial number", "(30)Variable count of items", "(37)Count of trade items", "(91)Internal Company Codes", "(92)Internal Company Codes" };
         private static string[] SupportPICodeName = new string[] { "Batch or Lot Number", "Production Date", "Sell By Date", "Expiration Date", "Serial Number", "Consumer Product Variant", "Additional Item Identification", "Second Serial Number", "Variable Count of Items", "Count of trade items", "Internal Company Codes 1", "Internal Company Codes 2" };
@@ -65,48 +61,48 @@ namespace UDI_API
         public static bool FillExcelTemplate(string UsrPath, UploadDB_E db, out string result)
         {
             result = "";
-            string cloneExcelFile = null;
-            // On failure, cloneExcelFile carries the error text that goes back in result. On
-            // success, result is the filled workbook path.
-            string xlsxFile = GetCloneExcel(UsrPath, db, ref cloneExcelFile);
+            string sError = null;
+            // On failure, sError carries the error text that goes back in result. On success,
+            // result is the filled workbook path.
+            string xlsxFile = GetCloneExcel(UsrPath, db, ref sError);
             if (string.IsNullOrEmpty(xlsxFile))
             {
-                result = cloneExcelFile;
+                result = sError;
                 return false;
             }
             Microsoft.Office.Interop.Excel.Application app = null;
             Microsoft.Office.Interop.Excel._Workbook wb = null;
-            if (!_opeExcelFile(xlsxFile, ref app, ref wb, ref cloneExcelFile))
+            if (!_openExcelFile(xlsxFile, ref app, ref wb, ref sError))
             {
-                result = cloneExcelFile;
+                result = sError;
                 return false;
             }
             switch (db)
             {
                 case UploadDB_E.ENUM_NMPA:
-                    if (_fillNMPA(app, wb, ref cloneExcelFile))
+                    if (_fillNMPA(app, wb, ref sError))
                     {
                         break;
                     }
-                    result = cloneExcelFile;
+                    result = sError;
                     return false;
 
                 case UploadDB_E.ENUM_GUDID:
                 // GUDID and EUDAMED templates share the same filler.
                 case UploadDB_E.ENUM_EUDAMED:
-                    if (_fillGUDID(app, wb, ref cloneExcelFile))
+                    if (_fillGUDID(app, wb, ref sError))
                     {
                         break;
                     }
-                    result = cloneExcelFile;
+                    result = sError;
                     return false;
 
                 case UploadDB_E.ENUM_TUDID:
-                    if (_fillTUDID(app, wb, ref cloneExcelFile))
+                    if (_fillTUDID(app, wb, ref sError))
                     {
                         break;
                     }
-                    result = cloneExcelFile;
+                    result = sError;
                     return false;
             }
             wb.Save();
@@ -172,11 +168,11 @@ namespace UDI_API
                             {
                                 di = "(01)" + di;
                             }
-                            // 0x12 is 18, the length of "(01)" plus 14 digits, so any extra characters
-                            // are cut off.
-                            if (di.Length > 0x12)
+                            // 18 is the length of "(01)" plus 14 digits, so any extra characters are
+                            // cut off.
+                            if (di.Length > 18)
                             {
-                                di = di.Substring(0, 0x12);
+                                di = di.Substring(0, 18);
                             }
                             package = GetPackageDI(di);
                         }
@@ -447,9 +443,9 @@ namespace UDI_API
                 // the zip file. LoadPrintPackage depends on this.
                 ZipFile.CreateFromDirectory(tmpFolder, zipFile, CompressionLevel.Optimal, true);
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                _cnMsg = exception2.ToString();
+                _cnMsg = exception.ToString();
                 return false;
             }
             try
@@ -537,18 +533,18 @@ namespace UDI_API
         {
             // Seven fixed columns: product, model, DI, UoU DI, parent DI (empty at the top level),
             // note and quantity.
-            string line2 = (((((product.Name + "," + product.Model + ",") + package.DI + ",") + product.GetUOU() + ",") + (parent != null ? (parent.DI + ",") : ",")) + package.NOTE + ",") + package.QUANTITY.ToString();
-            foreach (KeyValuePair<int, string> kp in package.detailList)
+            string line = product.Name + "," + product.Model + "," + package.DI + "," + product.GetUOU() + "," + (parent != null ? parent.DI + "," : ",") + package.NOTE + "," + package.QUANTITY.ToString();
+            foreach (KeyValuePair<int, string> pair in package.detailList)
             {
-                line2 = line2 + "," + kp.Key.ToString();
+                line = line + "," + pair.Key.ToString();
             }
             // Pad the PI code columns to six so every row has 13 cells, the minimum ImportProdUDI
             // accepts.
             for (int i = 0; i < (6 - package.detailList.Count); i++)
             {
-                line2 = line2 + ",";
+                line = line + ",";
             }
-            F.WriteLine(line2);
+            F.WriteLine(line);
             if (package.Children != null)
             {
                 foreach (PackageNode pkg in package.Children)
@@ -641,7 +637,7 @@ namespace UDI_API
                             DI = "(01)" + DI;
                         }
                         // The 14th digit must equal the check digit computed over the 14 digits.
-                        if ((DI.Length == 18) && DI.StartsWith("(01)") && DI.Substring(4).All<char>(new Func<char, bool>(char.IsDigit)) &&
+                        if ((DI.Length == 18) && DI.StartsWith("(01)") && DI.Substring(4).All(char.IsDigit) &&
                             (SolveDIChecksum(DI.Substring(4)) == (DI[17] - '0')))
                         {
                             // DIs already in the database are counted in nExist and never overwritten.
@@ -775,28 +771,28 @@ namespace UDI_API
                 if ((g != null) && (this.MatrixBmp != null))
                 {
                     GraphicsState state = g.Save();
-                    float narrow = ((float)this.BG_W) / 2f;
-                    float high = ((float)this.BG_H) / 2f;
+                    float halfWidth = this.BG_W / 2f;
+                    float halfHeight = this.BG_H / 2f;
                     float x = origin.X;
                     float y = origin.Y;
                     // For 90-degree orientations, the half width and half height swap, so the
                     // translation reaches the centre of the rotated box.
-                    if ((((this.Orient == TagInfoOrient_E.ENUM_R90) || (this.Orient == TagInfoOrient_E.ENUM_R270)) || (this.Orient == TagInfoOrient_E.ENUM_MXR90)) || (this.Orient == TagInfoOrient_E.ENUM_MYR90))
+                    if (this.Orient == TagInfoOrient_E.ENUM_R90 || this.Orient == TagInfoOrient_E.ENUM_R270 || this.Orient == TagInfoOrient_E.ENUM_MXR90 || this.Orient == TagInfoOrient_E.ENUM_MYR90)
                     {
-                        x += high;
-                        y += narrow;
+                        x += halfHeight;
+                        y += halfWidth;
                     }
                     else
                     {
-                        x += narrow;
-                        y += high;
+                        x += halfWidth;
+                        y += halfHeight;
                     }
                     // Move to the label centre before rotating, so the orientation turns about the
                     // centre. Later drawing is relative to (-BG_W/2, -BG_H/2).
                     g.TranslateTransform(x, y);
                     MetaData.ApplyOrientTransform(g, this.Orient);
-                    float fMainOriginX = -narrow;
-                    float fMainOriginY = -high;
+                    float fMainOriginX = -halfWidth;
+                    float fMainOriginY = -halfHeight;
                     float mainPosX = fMainOriginX + this.OriginX;
                     InterpolationMode currMode = g.InterpolationMode;
                     TextRenderingHint textMode = g.TextRenderingHint;
@@ -806,12 +802,12 @@ namespace UDI_API
                     g.InterpolationMode = InterpolationMode.NearestNeighbor;
                     g.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
                     g.SmoothingMode = SmoothingMode.HighQuality;
-                    g.DrawImage(this.MatrixBmp, new Rectangle((int)Math.Round((double)mainPosX), (int)Math.Round((double)fMainOriginY), this.MatrixBmp.Width, this.MatrixBmp.Height));
+                    g.DrawImage(this.MatrixBmp, new Rectangle((int)Math.Round(mainPosX), (int)Math.Round(fMainOriginY), this.MatrixBmp.Width, this.MatrixBmp.Height));
                     float bgTextPosX = fMainOriginX + this.TextX;
                     // Side text is centred on the matrix height, and bottom text starts just below
                     // the matrix. For example, height 100, LineH 20 and 3 lines start at 100/2 -
                     // 60/2 = 20.
-                    float bgTextPosY = fMainOriginY + (!this.BottomPI ? ((this.MatrixBmp.Height / 2f) - ((this.LineH * this.PIarray.Length) / 2f)) : ((float)this.MatrixBmp.Height));
+                    float bgTextPosY = fMainOriginY + (!this.BottomPI ? ((this.MatrixBmp.Height / 2f) - ((this.LineH * this.PIarray.Length) / 2f)) : this.MatrixBmp.Height);
                     using (SolidBrush solidBrush = new SolidBrush(Color.Black))
                     {
                         for (int i = 0; i < this.PIarray.Length; i++)

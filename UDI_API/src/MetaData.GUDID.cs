@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Odbc;
-using System.IO;
-using System.Linq;
-using MySql.Data.MySqlClient;
 using Newtonsoft.Json;
-using System.Runtime.InteropServices.ComTypes;
 
 using Microsoft.Office.Interop.Excel;
 

@@ -1,5 +1,3 @@
-using Microsoft.Office.Interop.Excel;
-
 namespace UDI_API
 {
     public partial class MetaData

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
-using System.Windows.Forms;
 using static UDI_API.Utils;
 using System;
-using System.Xml.Schema;
 
 namespace UDI_API
 {
