@@ -17,8 +17,8 @@ namespace UDI_API
             {
                 Microsoft.Office.Interop.Excel._Worksheet sheetProduct = book.Worksheets[1];
                 Microsoft.Office.Interop.Excel._Worksheet sheetPackage = book.Worksheets[2];
-                int iPosition = 2;
-                int iPosition1 = 2;
+                int productRow = 2;
+                int packageRow = 2;
                 if (IsLocalMode())
                 {
                     List<ProductNode> listProduct = GetProductList();
@@ -39,66 +39,66 @@ namespace UDI_API
                         // activated before each block of writes.
                         sheetProduct.Activate();
 
-                        int iSub = 1;
-                        app.Cells[iPosition, iSub++] = "新增";
+                        int col = 1;
+                        app.Cells[productRow, col++] = "新增";
                         // Takes 14 characters starting at index 4, so DI must be at least 18
                         // characters long. A shorter DI throws, the outer catch reports it, and
                         // the whole export fails. The leading apostrophe makes Excel store the
                         // value as text, so leading zeros are kept.
-                        app.Cells[iPosition, iSub++] = "'" + product.DI.Substring(4, 14);
-                        app.Cells[iPosition, iSub++] = "GS1";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = package.UnitsInPackage;
+                        app.Cells[productRow, col++] = "'" + product.DI.Substring(4, 14);
+                        app.Cells[productRow, col++] = "GS1";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = package.UnitsInPackage;
                         // A UOUUDI that is missing or shorter than 18 characters leaves this
                         // column blank. Otherwise the same 14-character slice as the DI is
                         // written.
-                        app.Cells[iPosition, iSub++] = string.IsNullOrEmpty(product.UOUUDI) || product.UOUUDI.Length < 18 ? "" : "'" + product.GetUOU().Substring(4, 14);
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = product.Name;
-                        app.Cells[iPosition, iSub++] = product.Name;
-                        app.Cells[iPosition, iSub++] = product.Model;
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = product.Name;
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
+                        app.Cells[productRow, col++] = string.IsNullOrEmpty(product.UOUUDI) || product.UOUUDI.Length < 18 ? "" : "'" + product.GetUOU().Substring(4, 14);
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = product.Name;
+                        app.Cells[productRow, col++] = product.Name;
+                        app.Cells[productRow, col++] = product.Model;
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = product.Name;
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
                         // Columns 34 to 37 hold the lot, serial, manufacture-date and expiry-date
                         // flags.
-                        app.Cells[iPosition, iSub++] = package.WithLot() ? "是" : "否";
-                        app.Cells[iPosition, iSub++] = package.WithSerial() ? "是" : "否";
-                        app.Cells[iPosition, iSub++] = package.WithManufactureDate() ? "是" : "否";
-                        app.Cells[iPosition, iSub++] = package.WithExpireDate() ? "是" : "否";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
-                        app.Cells[iPosition, iSub++] = "";
+                        app.Cells[productRow, col++] = package.WithLot() ? "是" : "否";
+                        app.Cells[productRow, col++] = package.WithSerial() ? "是" : "否";
+                        app.Cells[productRow, col++] = package.WithManufactureDate() ? "是" : "否";
+                        app.Cells[productRow, col++] = package.WithExpireDate() ? "是" : "否";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
+                        app.Cells[productRow, col++] = "";
                         // The post-increment on this last cell (column 41) moves to the next row.
                         // Every row must write exactly 41 cells so the columns stay aligned with
                         // the template.
-                        app.Cells[iPosition++, iSub++] = "";
+                        app.Cells[productRow++, col++] = "";
 
                         sheetPackage.Activate();
                         // Writes this product's packaging rows to the second sheet and advances
-                        // iPosition1 by ref. This keeps the package rows continuous across
+                        // packageRow by ref. This keeps the package rows continuous across
                         // products.
-                        _hierFillNMPA(package, product.DI.Substring(4, 14), "", app, ref iPosition1);
+                        _hierFillNMPA(package, product.DI.Substring(4, 14), "", app, ref packageRow);
                     }
                     return true;
                 }
@@ -108,15 +108,15 @@ namespace UDI_API
                 string strPostData = "account=" + System.Net.WebUtility.UrlEncode(Setting.GetCompany())
                     + "&rolecode=ADMIN"
                     + "&password=" + System.Net.WebUtility.UrlEncode(Setting.GetCompanyPassword());
-                string str = _httpPostRequest(strAPIModelUrl, strPostData);
+                string response = _httpPostRequest(strAPIModelUrl, strPostData);
                 ProductListJson productListJson = null;
                 try
                 {
-                    productListJson = Newtonsoft.Json.JsonConvert.DeserializeObject<ProductListJson>(str);
+                    productListJson = Newtonsoft.Json.JsonConvert.DeserializeObject<ProductListJson>(response);
                 }
                 catch (Exception ex)
                 {
-                    sErrMsg = "Get Product List data from cloud server failed for:\n" + ex.ToString() + "\n\t" + str;
+                    sErrMsg = "Get Product List data from cloud server failed for:\n" + ex.ToString() + "\n\t" + response;
                     return false;
                 }
 
@@ -141,24 +141,24 @@ namespace UDI_API
                         continue;
                     // strPostData itself is never changed, so each request carries only the
                     // current product key.
-                    string strPostData1 = strPostData + "&product_pk=" + product.PRODUCT_PK_UNITPACKAGE;
+                    string detailPostData = strPostData + "&product_pk=" + product.PRODUCT_PK_UNITPACKAGE;
 
-                    str = _httpPostRequest(strAPIModelUrl, strPostData1);
+                    response = _httpPostRequest(strAPIModelUrl, detailPostData);
                     ProductDetailJson productDetailJson = null;
                     try
                     {
-                        productDetailJson = Newtonsoft.Json.JsonConvert.DeserializeObject<ProductDetailJson>(str);
+                        productDetailJson = Newtonsoft.Json.JsonConvert.DeserializeObject<ProductDetailJson>(response);
                     }
                     catch (Exception ex)
                     {
-                        sErrMsg = "Get Product Detail data from cloud server failed for:\n" + ex.ToString() + "\n\t" + str;
+                        sErrMsg = "Get Product Detail data from cloud server failed for:\n" + ex.ToString() + "\n\t" + response;
                         return false;
                     }
 
                     // A missing description fails the whole export, not just this product.
                     if (productDetailJson.description == null)
                     {
-                        sErrMsg = "Get Product Detail data from cloud server failed for:\n" + str;
+                        sErrMsg = "Get Product Detail data from cloud server failed for:\n" + response;
                         return false;
                     }
                     if (productDetailJson.status != "200")
@@ -168,57 +168,57 @@ namespace UDI_API
                     }
 
                     sheetProduct.Activate();
-                    RootNode phnode = productDetailJson.description;
-                    int iSub = 1;
+                    RootNode root = productDetailJson.description;
+                    int col = 1;
 
-                    app.Cells[iPosition, iSub++] = "新增";
-                    app.Cells[iPosition, iSub++] = "'" + product.PRODUCT_PK_UNITPACKAGE.Substring(4, 14);
-                    app.Cells[iPosition, iSub++] = "GS1";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = phnode.UnitsInPackage;
-                    app.Cells[iPosition, iSub++] = string.IsNullOrEmpty(product.UOUUDI) || product.UOUUDI.Length < 18 ? "" : "'" + product.UOUUDI.Substring(4, 14);
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = product.PRODUCT_COMMON_NAME;
-                    app.Cells[iPosition, iSub++] = product.BRAND_NAME;
-                    app.Cells[iPosition, iSub++] = product.MODEL_NAME;
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = phnode.DEVICE_DESCRIPTION == null ? "" : phnode.DEVICE_DESCRIPTION.ToString();
-                    app.Cells[iPosition, iSub++] = phnode.PRODUCT_REF_NUMBER;
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
+                    app.Cells[productRow, col++] = "新增";
+                    app.Cells[productRow, col++] = "'" + product.PRODUCT_PK_UNITPACKAGE.Substring(4, 14);
+                    app.Cells[productRow, col++] = "GS1";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = root.UnitsInPackage;
+                    app.Cells[productRow, col++] = string.IsNullOrEmpty(product.UOUUDI) || product.UOUUDI.Length < 18 ? "" : "'" + product.UOUUDI.Substring(4, 14);
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = product.PRODUCT_COMMON_NAME;
+                    app.Cells[productRow, col++] = product.BRAND_NAME;
+                    app.Cells[productRow, col++] = product.MODEL_NAME;
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = root.DEVICE_DESCRIPTION == null ? "" : root.DEVICE_DESCRIPTION.ToString();
+                    app.Cells[productRow, col++] = root.PRODUCT_REF_NUMBER;
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
                     // Only the exact string "Yes" gives 是. Any other value, including null or
                     // different casing, gives 否.
-                    app.Cells[iPosition, iSub++] = phnode.LOT_BATCH_NUMBER_SEL == "Yes" ? "是" : "否";
-                    app.Cells[iPosition, iSub++] = phnode.SERIAL_NUMBER_SEL == "Yes" ? "是" : "否";
-                    app.Cells[iPosition, iSub++] = phnode.MANUFACTURING_DATE_SEL == "Yes" ? "是" : "否";
-                    app.Cells[iPosition, iSub++] = phnode.EXPIRATION_DATE_SEL == "Yes" ? "是" : "否";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition, iSub++] = "";
-                    app.Cells[iPosition++, iSub++] = "";
+                    app.Cells[productRow, col++] = root.LOT_BATCH_NUMBER_SEL == "Yes" ? "是" : "否";
+                    app.Cells[productRow, col++] = root.SERIAL_NUMBER_SEL == "Yes" ? "是" : "否";
+                    app.Cells[productRow, col++] = root.MANUFACTURING_DATE_SEL == "Yes" ? "是" : "否";
+                    app.Cells[productRow, col++] = root.EXPIRATION_DATE_SEL == "Yes" ? "是" : "否";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow, col++] = "";
+                    app.Cells[productRow++, col++] = "";
 
                     sheetPackage.Activate();
                     // As in local mode, the hierarchy starts with the product's own package row.
-                    _hierFillNMPA(new List<ChildNode> { new ChildNode { UDI = phnode.UDI, QUANTITY = phnode.QUANTITY, NOTE = phnode.NOTE, children = phnode.children } },
-                        product.PRODUCT_PK_UNITPACKAGE.Substring(4, 14), "", app, ref iPosition1);
+                    _hierFillNMPA(new List<ChildNode> { new ChildNode { UDI = root.UDI, QUANTITY = root.QUANTITY, NOTE = root.NOTE, children = root.children } },
+                        product.PRODUCT_PK_UNITPACKAGE.Substring(4, 14), "", app, ref packageRow);
                 }
             }
             catch (Exception ex)
