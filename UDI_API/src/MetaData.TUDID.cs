@@ -17,192 +17,192 @@ namespace UDI_API
         {
           // Sheet order is fixed: index 1 receives the product rows and index 2 the hierarchy
           // rows.
-          Microsoft.Office.Interop.Excel._Worksheet correspond = ((Microsoft.Office.Interop.Excel._Worksheet)(book.Worksheets[1]));
-          Microsoft.Office.Interop.Excel._Worksheet template = ((Microsoft.Office.Interop.Excel._Worksheet)(book.Worksheets[2]));
+          Microsoft.Office.Interop.Excel._Worksheet productSheet = book.Worksheets[1];
+          Microsoft.Office.Interop.Excel._Worksheet packageSheet = book.Worksheets[2];
           // Both sheets are written from row 4 down, and each counter advances on its own.
-          int ic_row1 = 4;
-          int ic_row2 = 4;
+          int productRow = 4;
+          int packageRow = 4;
           if (IsLocalMode())
           {
-            List<ProductNode> plist = GetProductList();
+            List<ProductNode> products = GetProductList();
             // A missing local list writes nothing and still counts as success.
-            if (plist == null) return true;
-            foreach (ProductNode pn in plist)
+            if (products == null) return true;
+            foreach (ProductNode product in products)
             {
               // 只上傳狀態為Normal的產品的底層資料.
-              if (pn.IsScript() || pn.IsPhaseout()) continue;
+              if (product.IsScript() || product.IsPhaseout()) continue;
 
-              PackageNode item = GetPackageDI(pn.DI);
-              if (item == null) continue;
+              PackageNode package = GetPackageDI(product.DI);
+              if (package == null) continue;
               // app.Cells addresses the active sheet, so the target sheet must be activated before
               // each block of writes.
-              correspond.Activate();
-              int iClmidx = 1;
+              productSheet.Activate();
+              int col = 1;
               // Columns are positional, so adding or removing a line shifts every later column of
               // the row.
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "GS1";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "GS1";
               // This takes the 14 characters at indexes 4 to 17, and the leading apostrophe makes
               // Excel keep the value as text so leading zeros survive. A DI shorter than 18
               // characters throws, and the outer catch then fails the whole fill.
-              app.Cells[ic_row1, iClmidx++].Value = "'" + pn.DI.Substring(4, 14);
-              app.Cells[ic_row1, iClmidx++].Value = item.QUANTITY;
+              app.Cells[productRow, col++].Value = "'" + product.DI.Substring(4, 14);
+              app.Cells[productRow, col++].Value = package.QUANTITY;
               // A unit-of-use value shorter than 18 characters leaves the cell empty instead of
               // throwing.
-              app.Cells[ic_row1, iClmidx++].Value = (pn.UOUUDI == null || pn.UOUUDI.Length < 18) ? "" : ("'" + pn.GetUOU().Substring(4, 14));
-              app.Cells[ic_row1, iClmidx++].Value = pn.Model;
-              app.Cells[ic_row1, iClmidx++].Value = pn.Name;
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = item.WithLot() ? "Y" : "N";
-              app.Cells[ic_row1, iClmidx++].Value = item.WithSerial() ? "Y" : "N";
-              app.Cells[ic_row1, iClmidx++].Value = item.WithManufactureDate() ? "Y" : "N";
-              app.Cells[ic_row1, iClmidx++].Value = item.WithExpireDate() ? "Y" : "N";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              app.Cells[ic_row1, iClmidx++].Value = "";
-              ic_row1++;
+              app.Cells[productRow, col++].Value = (product.UOUUDI == null || product.UOUUDI.Length < 18) ? "" : ("'" + product.GetUOU().Substring(4, 14));
+              app.Cells[productRow, col++].Value = product.Model;
+              app.Cells[productRow, col++].Value = product.Name;
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = package.WithLot() ? "Y" : "N";
+              app.Cells[productRow, col++].Value = package.WithSerial() ? "Y" : "N";
+              app.Cells[productRow, col++].Value = package.WithManufactureDate() ? "Y" : "N";
+              app.Cells[productRow, col++].Value = package.WithExpireDate() ? "Y" : "N";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              app.Cells[productRow, col++].Value = "";
+              productRow++;
 
-              template.Activate();
-              // ic_row2 is passed by reference so that the hierarchy rows of successive products
+              packageSheet.Activate();
+              // packageRow is passed by reference so that the hierarchy rows of successive products
               // follow one another.
-              _hierFillTUDID(item, pn.DI.Substring(4, 14), "", app, ref ic_row2);
+              _hierFillTUDID(package, product.DI.Substring(4, 14), "", app, ref packageRow);
             }
             return true;
           }
-          string u = (Setting.IsTestCloud() ? TrialServerUrl : ReleaseServerUrl) + "api/productlist";
+          string url = (Setting.IsTestCloud() ? TrialServerUrl : ReleaseServerUrl) + "api/productlist";
           // The same credential string is reused as the prefix of every detail request.
-          string p = "account=" + System.Net.WebUtility.UrlEncode(Setting.GetCompany()) + "&rolecode=ADMIN&password=" + System.Net.WebUtility.UrlEncode(Setting.GetCompanyPassword());
-          string sResp = _httpPostRequest(u, p);
-          ProductListJson pdtlistJson = null;
+          string postData = "account=" + System.Net.WebUtility.UrlEncode(Setting.GetCompany()) + "&rolecode=ADMIN&password=" + System.Net.WebUtility.UrlEncode(Setting.GetCompanyPassword());
+          string response = _httpPostRequest(url, postData);
+          ProductListJson productListJson = null;
           try
           {
-            pdtlistJson = JsonConvert.DeserializeObject<ProductListJson>(sResp);
+            productListJson = JsonConvert.DeserializeObject<ProductListJson>(response);
           }
-          catch (Exception exp)
+          catch (Exception ex)
           {
-            sErrMsg = "Get Product List data from cloud server failed for:\n" + exp.ToString() + "\n\t" + sResp;
+            sErrMsg = "Get Product List data from cloud server failed for:\n" + ex.ToString() + "\n\t" + response;
             return false;
           }
-          if (pdtlistJson.status != "200")
+          if (productListJson.status != "200")
           {
             sErrMsg = "Get Product List data from cloud server failed for:\n" + _httpMsg;
             return false;
           }
           // Unlike local mode, an empty cloud list is treated as an error.
-          if (pdtlistJson.description.Count < 1)
+          if (productListJson.description.Count < 1)
           {
             sErrMsg = "No Product data on cloud server!";
             return false;
           }
 
-          u = (Setting.IsTestCloud() ? TrialServerUrl : ReleaseServerUrl) + "api/productdetail";
-          foreach (Product pdct in pdtlistJson.description)
+          url = (Setting.IsTestCloud() ? TrialServerUrl : ReleaseServerUrl) + "api/productdetail";
+          foreach (Product product in productListJson.description)
           {
             // Entries whose UOUUDI is the literal "UOUUDI", or whose status is not exactly
             // "Approved", are skipped.
-            if (pdct.UOUUDI == "UOUUDI" || pdct.APPROVEDSTATUS != "Approved") continue;
+            if (product.UOUUDI == "UOUUDI" || product.APPROVEDSTATUS != "Approved") continue;
             
-            string p2 = p + "&product_pk=" + pdct.PRODUCT_PK_UNITPACKAGE;
-            sResp = _httpPostRequest(u, p2);
+            string detailPostData = postData + "&product_pk=" + product.PRODUCT_PK_UNITPACKAGE;
+            response = _httpPostRequest(url, detailPostData);
 
-            ProductDetailJson pdctdtl = null;
+            ProductDetailJson productDetailJson = null;
             try
             {
-              pdctdtl = JsonConvert.DeserializeObject<ProductDetailJson>(sResp);
+              productDetailJson = JsonConvert.DeserializeObject<ProductDetailJson>(response);
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-              sErrMsg = "Get Product Detail data from cloud server failed for:\n" + exp.ToString() + "\n\t" + sResp;
+              sErrMsg = "Get Product Detail data from cloud server failed for:\n" + ex.ToString() + "\n\t" + response;
               return false;
             }
             // The body is checked before the status, so a reply without a description reports the
             // raw response rather than _httpMsg.
-            if (pdctdtl.description == null)
+            if (productDetailJson.description == null)
             {
-              sErrMsg = "Get Product Detail data from cloud server failed for:\n" + sResp;
+              sErrMsg = "Get Product Detail data from cloud server failed for:\n" + response;
               return false;
             }
-            if (pdctdtl.status != "200")
+            if (productDetailJson.status != "200")
             {
               sErrMsg = "Get Product Detail data from cloud server failed for:\n" + _httpMsg;
               return false;
             }
 
-            correspond.Activate();
+            productSheet.Activate();
 
-            RootNode root = pdctdtl.description;
-            int iClmidx = 1;
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "GS1";
+            RootNode root = productDetailJson.description;
+            int col = 1;
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "GS1";
             // This is the same 14-character slice as in local mode, taken from the unit-package
             // key.
-            app.Cells[ic_row1, iClmidx++].Value = "'" + pdct.PRODUCT_PK_UNITPACKAGE.Substring(4, 14);
-            app.Cells[ic_row1, iClmidx++].Value = root.UnitsInPackage;
-            app.Cells[ic_row1, iClmidx++].Value = (string.IsNullOrEmpty(pdct.UOUUDI) || pdct.UOUUDI.Length<18) ? "" : ("'" + pdct.UOUUDI.Substring(4, 14));
-            app.Cells[ic_row1, iClmidx++].Value = pdct.MODEL_NAME;
-            app.Cells[ic_row1, iClmidx++].Value = root.DEVICE_DESCRIPTION==null ? "" : root.DEVICE_DESCRIPTION.ToString();
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
+            app.Cells[productRow, col++].Value = "'" + product.PRODUCT_PK_UNITPACKAGE.Substring(4, 14);
+            app.Cells[productRow, col++].Value = root.UnitsInPackage;
+            app.Cells[productRow, col++].Value = (string.IsNullOrEmpty(product.UOUUDI) || product.UOUUDI.Length<18) ? "" : ("'" + product.UOUUDI.Substring(4, 14));
+            app.Cells[productRow, col++].Value = product.MODEL_NAME;
+            app.Cells[productRow, col++].Value = root.DEVICE_DESCRIPTION==null ? "" : root.DEVICE_DESCRIPTION.ToString();
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
             // Only the exact string "Yes" gives Y, and null or any other value gives N.
-            app.Cells[ic_row1, iClmidx++].Value = root.LOT_BATCH_NUMBER_SEL == "Yes" ? "Y" : "N";
-            app.Cells[ic_row1, iClmidx++].Value = root.SERIAL_NUMBER_SEL == "Yes" ? "Y" : "N";
-            app.Cells[ic_row1, iClmidx++].Value = root.MANUFACTURING_DATE_SEL == "Yes" ? "Y" : "N";
-            app.Cells[ic_row1, iClmidx++].Value = root.EXPIRATION_DATE_SEL == "Yes" ? "Y" : "N";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            app.Cells[ic_row1, iClmidx++].Value = "";
-            ic_row1++;
+            app.Cells[productRow, col++].Value = root.LOT_BATCH_NUMBER_SEL == "Yes" ? "Y" : "N";
+            app.Cells[productRow, col++].Value = root.SERIAL_NUMBER_SEL == "Yes" ? "Y" : "N";
+            app.Cells[productRow, col++].Value = root.MANUFACTURING_DATE_SEL == "Yes" ? "Y" : "N";
+            app.Cells[productRow, col++].Value = root.EXPIRATION_DATE_SEL == "Yes" ? "Y" : "N";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            app.Cells[productRow, col++].Value = "";
+            productRow++;
 
-            template.Activate();
+            packageSheet.Activate();
             // As in local mode, the hierarchy starts with the product's own package row.
             _hierFillTUDID(new List<ChildNode> { new ChildNode { UDI = root.UDI, UnitsInPackage = root.UnitsInPackage, NOTE = root.NOTE, children = root.children } },
-              pdct.PRODUCT_PK_UNITPACKAGE.Substring(4, 14), "", app, ref ic_row2);
+              product.PRODUCT_PK_UNITPACKAGE.Substring(4, 14), "", app, ref packageRow);
           }
         }
-        catch (Exception exp)
+        catch (Exception ex)
         {
-          sErrMsg = "Fill Template Excel File Failed:\n\t" + exp.ToString();
+          sErrMsg = "Fill Template Excel File Failed:\n\t" + ex.ToString();
           return false;
         }
 
