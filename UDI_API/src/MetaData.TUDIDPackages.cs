@@ -15,7 +15,7 @@ namespace UDI_API
         /// <param name="packRow">변환한 Level의 ROW</param>
         static void _hierFillTUDID(List<ChildNode> children, String sMainDI, String sPreDI, Microsoft.Office.Interop.Excel.Application app, ref int packRow)
         {
-            foreach (ChildNode f in children)
+            foreach (ChildNode child in children)
             {
                 int packageCol = 1;
                 // The leading apostrophe makes Excel store the identifier as text, so leading
@@ -23,18 +23,18 @@ namespace UDI_API
                 app.Cells[packRow, packageCol++].Value = "'" + sMainDI;
                 // The package identifier is the 14 characters starting at index 4, so a UDI
                 // shorter than 18 characters throws ArgumentOutOfRangeException.
-                app.Cells[packRow, packageCol++].Value = "'" + f.UDI.Substring(4, 14);
-                app.Cells[packRow, packageCol++].Value = f.UnitsInPackage;
+                app.Cells[packRow, packageCol++].Value = "'" + child.UDI.Substring(4, 14);
+                app.Cells[packRow, packageCol++].Value = child.UnitsInPackage;
                 // A null or empty parent identifier leaves the parent cell blank, which marks a
                 // top-level row.
                 app.Cells[packRow, packageCol++].Value = String.IsNullOrEmpty(sPreDI) ? "" : "'" + sPreDI;
-                app.Cells[packRow, packageCol++].Value = f.NOTE;
+                app.Cells[packRow, packageCol++].Value = child.NOTE;
                 app.Cells[packRow, packageCol++].Value = "";
                 packRow = packRow + 1;
 
                 // Because packRow is passed by ref, each child's rows follow its parent directly,
                 // in depth-first order.
-                _hierFillTUDID(f.children, sMainDI, f.UDI.Substring(4, 14), app, ref packRow);
+                _hierFillTUDID(child.children, sMainDI, child.UDI.Substring(4, 14), app, ref packRow);
             }
         }
 

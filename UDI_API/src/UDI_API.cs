@@ -476,8 +476,7 @@ namespace UDI_API {
 							_SndConstEnd++;
 
 							_SndDigit = _SndConstBegin - _SndConstEnd;
-							string strTemp = start.Substring(_SndConstEnd, _SndDigit);
-							_SndVar = long.Parse(strTemp);
+							_SndVar = long.Parse(start.Substring(_SndConstEnd, _SndDigit));
 						}
 					}
 				}
