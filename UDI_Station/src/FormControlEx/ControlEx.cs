@@ -214,17 +214,17 @@ namespace FormControlEx
 		/// <summary>
 		/// 交换两个指定序号行
 		/// </summary>
-		/// <param name="dataGridTestView">列表</param>
+		/// <param name="dataGridView">列表</param>
 		/// <param name="i">序号A</param>
 		/// <param name="j">序号B</param>
-		public static void SwapRows(this DataGridView dataGridTestView, int i, int j)
+		public static void SwapRows(this DataGridView dataGridView, int i, int j)
 		{
-			if (i < 0 || j < 0 || i >= dataGridTestView.RowCount || j >= dataGridTestView.RowCount)
+			if (i < 0 || j < 0 || i >= dataGridView.RowCount || j >= dataGridView.RowCount)
 				return;
 
-			DataGridViewRow row = dataGridTestView.Rows[i];
-			dataGridTestView.Rows.RemoveAt(i);
-			dataGridTestView.Rows.Insert(j, row);
+			DataGridViewRow row = dataGridView.Rows[i];
+			dataGridView.Rows.RemoveAt(i);
+			dataGridView.Rows.Insert(j, row);
 		}
 
 		/// <summary>
@@ -305,7 +305,7 @@ namespace FormControlEx
 			Bitmap scaledImage = new Bitmap(newWidth, newHeight);
 			using (Graphics g = Graphics.FromImage(scaledImage))
 			{
-				g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic; // 高质量缩放
+				g.InterpolationMode = InterpolationMode.HighQualityBicubic; // 高质量缩放
 				g.DrawImage(originalImage, 0, 0, newWidth, newHeight);
 			}
 

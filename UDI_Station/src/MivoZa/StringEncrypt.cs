@@ -1,10 +1,7 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
 using System.IO;
-using System.Windows.Forms;
-using Win32Ex;
 
 namespace MivoZa
 {
@@ -21,10 +18,10 @@ namespace MivoZa
 		public static string Encrypt(string plain)
 		{
 			DESCryptoServiceProvider desProvider = new DESCryptoServiceProvider();
-			byte[] desKeyWord = System.Text.Encoding.ASCII.GetBytes(cryptoKey);
-			byte[] desIV = System.Text.Encoding.ASCII.GetBytes(cryptoIV);
+			byte[] desKeyWord = Encoding.ASCII.GetBytes(cryptoKey);
+			byte[] desIV = Encoding.ASCII.GetBytes(cryptoIV);
 
-			byte[] plainByte = System.Text.Encoding.UTF8.GetBytes(plain);
+			byte[] plainByte = Encoding.UTF8.GetBytes(plain);
 
 			desProvider.Key = desKeyWord;
 			desProvider.IV = desIV;
@@ -49,8 +46,8 @@ namespace MivoZa
 		public static string Decrypt(string encrypted)
 		{
 			DESCryptoServiceProvider desProvider = new DESCryptoServiceProvider();
-			byte[] desKeyWord = System.Text.Encoding.ASCII.GetBytes(cryptoKey);
-			byte[] desIV = System.Text.Encoding.ASCII.GetBytes(cryptoIV); //IV長度為8 bytes, 64 bits
+			byte[] desKeyWord = Encoding.ASCII.GetBytes(cryptoKey);
+			byte[] desIV = Encoding.ASCII.GetBytes(cryptoIV); //IV長度為8 bytes, 64 bits
 
 			desProvider.Key = desKeyWord;
 			desProvider.IV = desIV;
@@ -61,7 +58,7 @@ namespace MivoZa
 			{
 				csDecrypt.Write(encryptByte, 0, encryptByte.Length);
 				csDecrypt.FlushFinalBlock();
-				return System.Text.Encoding.UTF8.GetString(msDecrypt.ToArray());
+				return Encoding.UTF8.GetString(msDecrypt.ToArray());
 			}
 		}
 	}
