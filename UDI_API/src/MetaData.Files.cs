@@ -130,7 +130,7 @@ namespace UDI_API
             int ERPProductIndex = Setting.GetERPProductIndex();
             int ERPPackageIndex = Setting.GetERPPackageIndex();
             int ERPCountIndex = Setting.GetERPCountIndex();
-            List<KeyValuePair<string, int>> KVList = Setting.GetERPLabelMappingList();
+            List<KeyValuePair<string, int>> labelMappingList = Setting.GetERPLabelMappingList();
             // Any exception ends the scan of this file without a message. Records already added
             // from it stay in both lists.
             try
@@ -297,7 +297,7 @@ namespace UDI_API
                         item.Package = package;
                         item.PIList = piList;
                         // LabelDataList stays null when no mapped label column has a value.
-                        foreach (KeyValuePair<string, int> pair in KVList)
+                        foreach (KeyValuePair<string, int> pair in labelMappingList)
                         {
                             int index = pair.Value;
                             if ((index > 0) && (index <= items.Length))

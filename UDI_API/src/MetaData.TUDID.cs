@@ -84,8 +84,8 @@ namespace UDI_API
               productRow++;
 
               packageSheet.Activate();
-              // packageRow is passed by reference so that the hierarchy rows of successive products
-              // follow one another.
+              // packageRow is passed by reference so that the hierarchy rows of successive
+              // products follow one another.
               _hierFillTUDID(package, product.DI.Substring(4, 14), "", app, ref packageRow);
             }
             return true;
